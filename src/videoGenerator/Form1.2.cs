@@ -1,0 +1,373 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Segments;
+using Api;
+using d;
+
+namespace videoGenerator
+{
+
+    public partial class Form1 : Form
+    {
+
+        public Form1()
+        {
+            hw();
+            // Default frame size is 1280x720 until changed elsewhere.
+            frameWidth = 1280;
+            frameHeight = 720;
+            outputName = GetResourceString(1440);
+            logFormat = "";
+            borderPen = new Pen(hx(), 2f);
+            currentFile = "";
+            indexByName = new Dictionary<string, int>();
+            framesByIndex = new Dictionary<int, ApiResponse>();
+            frameIndices = new List<int>();
+            hy(this);
+            // Runs last, after every field above has been set.
+            InitializeControls();
+        }
+
+        private void OnFormLoad(object sender, EventArgs e)
+        {
+            workingFolder = ia(hz(GetResourceString(1454)), GetResourceString(1466));
+            // Creates the working folder on first run. CreateDirectory would also succeed if the
+            // folder already existed.
+            if (!Directory.Exists(workingFolder))
+            {
+                Directory.CreateDirectory(workingFolder);
+            }
+            audioFormatComboBox.SelectedIndex = 0;
+            // The lists are created here, not in the constructor, so any handler that touches
+            // clips or outputItems before Load would find them null. They must also exist before
+            // the DataSource assignments below.
+            clips = new BindingList<VideoItem>();
+            outputItems = new BindingList<VideoItem>();
+            StyleGrid(clipGrid);
+            AddGridColumns(clipGrid);
+            StyleGrid(frameGrid);
+            AddGridColumns(frameGrid);
+            clipGrid.DataSource = clips;
+            frameGrid.DataSource = outputItems;
+            clipGrid.DragEnter += new DragEventHandler(OnGridDragEnter);
+            clipGrid.DragDrop += new DragEventHandler(ImportDroppedFiles);
+            ii(clipGrid, new DataGridViewCellEventHandler(OnGridCellClick));
+            ij(frameGrid, new DataGridViewCellEventHandler(HandleCellClick));
+            audioPathTextBox.DragEnter += new DragEventHandler(OnInputPathDragEnter);
+            audioPathTextBox.DragDrop += new DragEventHandler(OnInputPathDrop);
+            heightUpDown.ValueChanged += new EventHandler(OnMinutesChanged);
+            secondsBox.ValueChanged += new EventHandler(OnSecondsChanged);
+            SetText(audioNameTextBox, ia(im(il()), GetResourceString(1494)));
+            // Replaces the default outputName set in the constructor with the text just placed in
+            // the box.
+            outputName = audioNameTextBox.Text;
+        }
+
+        private void OnInputPathDrop(object sender, DragEventArgs e)
+        {
+            // Only the first dropped file is used and any others are ignored.
+            string path = ((Array)e.Data.GetData(DataFormats.FileDrop)).GetValue(0).ToString();
+            SetText(audioPathTextBox, path);
+        }
+
+        private void OnInputPathDragEnter(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                e.Effect = DragDropEffects.All;
+            }
+            else
+            {
+                e.Effect = DragDropEffects.None;
+            }
+        }
+
+        private void ImportDroppedFiles(object sender, DragEventArgs e)
+        {
+            // Every dropped file becomes a clip in drop order. OnGridDragEnter only accepts
+            // FileDrop data, so the cast expects a file list.
+            Array files = (Array)e.Data.GetData(DataFormats.FileDrop);
+            for (int i = 0; i < files.Length; i++)
+            {
+                string path = files.GetValue(i).ToString();
+                VideoItem item = new VideoItem();
+                iv(item, path);
+                // Both numbers come from clips.Count read before the Add, so the first is
+                // zero-based and the second one-based. The third clip added gets 2 and 3. Items
+                // keep these numbers when earlier rows are removed.
+                ix(item, clips.Count);
+                iy(item, clips.Count + 1);
+                // Dropped and browsed files get DownloadTask.None, while pasted lines get
+                // DownloadTask.Download. That is the only difference between the three ways of
+                // adding clips.
+                iz(item, DownloadTask.None);
+                clips.Add(item);
+            }
+        }
+
+        private void OnGridDragEnter(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                e.Effect = DragDropEffects.All;
+            }
+            else
+            {
+                e.Effect = DragDropEffects.None;
+            }
+        }
+
+        /// <summary>
+        /// Rolls 60 seconds over into one more on heightUpDown, so 1:59 stepped up one second
+        /// becomes 2:00. This only fires if secondsBox allows the value 60. Setting heightUpDown
+        /// here raises OnMinutesChanged, which can carry again into durationUpDown.
+        /// </summary>
+        private void OnSecondsChanged(object sender, EventArgs e)
+        {
+            if (secondsBox.Value == 60m)
+            {
+                secondsBox.Value = 0m;
+                heightUpDown.Value = heightUpDown.Value + 1;
+            }
+        }
+
+        /// <summary>
+        /// Same carry one level up: at 60, heightUpDown resets to 0 and durationUpDown gains one.
+        /// It can be reached from OnSecondsChanged, so 0:59:59 plus one second ends as 1:00:00.
+        /// </summary>
+        private void OnMinutesChanged(object sender, EventArgs e)
+        {
+            if (heightUpDown.Value == 60m)
+            {
+                heightUpDown.Value = 0m;
+                durationUpDown.Value = durationUpDown.Value + 1;
+            }
+        }
+
+        private void StyleGrid(DataGridView grid)
+        {
+            jf(grid, false);
+            jg(grid, false);
+            jh(grid, false);
+            ji(grid, true);
+            jj(grid, false);
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            jm(grid, jl());
+            grid.BorderStyle = BorderStyle.Fixed3D;
+            grid.CellBorderStyle = DataGridViewCellBorderStyle.Single;
+            grid.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.None;
+            SetColumnHeadersHeightSizeMode(grid, DataGridViewColumnHeadersHeightSizeMode.DisableResizing);
+            grid.ColumnHeadersHeight = 30;
+            jr(grid, true);
+            js(grid, false);
+            jt(grid, false);
+            grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            grid.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            jx(grid, true);
+            jy(grid, true);
+            grid.EditMode = DataGridViewEditMode.EditProgrammatically;
+            // Every grid styled here validates through OnGridCellFormatting, so both grids share
+            // the same index and order checks.
+            ka(grid, new DataGridViewCellEventHandler(OnGridCellFormatting));
+        }
+
+        private void OnGridCellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridView grid = (DataGridView)sender;
+            // Cells can only be edited through BeginEdit because StyleGrid sets EditMode to
+            // EditProgrammatically. This makes column 2 the only editable one, so it depends on
+            // the column order added in AddGridColumns.
+            if (e.ColumnIndex == 2)
+            {
+                grid.BeginEdit(true);
+            }
+        }
+
+        /// <summary>
+        /// Only a null value or a failed ValidateFrameOrder reaches the user. A value that does not
+        /// parse as an int throws inside the try and is dropped without a message, leaving the
+        /// item's index unchanged.
+        /// </summary>
+        private void OnGridCellFormatting(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridView grid = (DataGridView)sender;
+            object value = grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+            if (value == null)
+            {
+                MessageBox.Show(GetResourceString(1518));
+                return;
+            }
+            try
+            {
+                string text = grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                int index = int.Parse(text);
+                DataGridViewRow row = grid.Rows[e.RowIndex];
+                VideoItem item = row.DataBoundItem as VideoItem;
+                // The index is stored before ValidateFrameOrder runs, so the order check sees the
+                // new value. A failed check shows a message but does not undo the change.
+                ix(item, index);
+                bool valid = ValidateFrameOrder();
+                if (!valid)
+                {
+                    MessageBox.Show(GetResourceString(1542));
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void AddGridColumns(DataGridView grid)
+        {
+            // The two grids get different column sets, chosen by the grid's Name. Renaming a grid
+            // switches which set it receives.
+            if (grid.Name == GetResourceString(44))
+            {
+                {
+                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    kp(c, GetResourceString(1560));
+                    kq(c, GetResourceString(1568));
+                    kr(c, GetResourceString(1568));
+                    c.FillWeight = 100f;
+                    DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
+                    cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                    cstyle.WrapMode = DataGridViewTriState.True;
+                    c.DefaultCellStyle = cstyle;
+                    grid.Columns.Add(c);
+                }
+                {
+                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    kp(c, GetResourceString(1576));
+                    kq(c, GetResourceString(1586));
+                    kr(c, GetResourceString(1576));
+                    c.FillWeight = 556f;
+                    DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
+                    cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                    cstyle.WrapMode = DataGridViewTriState.True;
+                    c.DefaultCellStyle = cstyle;
+                    grid.Columns.Add(c);
+                }
+                {
+                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    kp(c, GetResourceString(1598));
+                    kq(c, GetResourceString(1612));
+                    kr(c, GetResourceString(1598));
+                    c.FillWeight = 120f;
+                    DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
+                    cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                    cstyle.WrapMode = DataGridViewTriState.True;
+                    c.DefaultCellStyle = cstyle;
+                    grid.Columns.Add(c);
+                }
+                {
+                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    kp(c, GetResourceString(1630));
+                    kq(c, GetResourceString(1650));
+                    kr(c, GetResourceString(1630));
+                    c.FillWeight = 120f;
+                    DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
+                    cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                    cstyle.WrapMode = DataGridViewTriState.True;
+                    c.DefaultCellStyle = cstyle;
+                    grid.Columns.Add(c);
+                }
+            }
+            else
+            {
+                {
+                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    kp(c, GetResourceString(1560));
+                    kq(c, GetResourceString(1568));
+                    kr(c, GetResourceString(1568));
+                    c.FillWeight = 100f;
+                    DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
+                    cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                    cstyle.WrapMode = DataGridViewTriState.True;
+                    c.DefaultCellStyle = cstyle;
+                    grid.Columns.Add(c);
+                }
+                {
+                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    kp(c, GetResourceString(1630));
+                    kq(c, GetResourceString(1664));
+                    kr(c, GetResourceString(1630));
+                    c.FillWeight = 120f;
+                    DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
+                    cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                    cstyle.WrapMode = DataGridViewTriState.True;
+                    c.DefaultCellStyle = cstyle;
+                    grid.Columns.Add(c);
+                }
+                {
+                    DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                    kp(c, GetResourceString(1680));
+                    kq(c, GetResourceString(1692));
+                    kr(c, GetResourceString(1680));
+                    c.FillWeight = 120f;
+                    DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
+                    cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                    cstyle.WrapMode = DataGridViewTriState.True;
+                    c.DefaultCellStyle = cstyle;
+                    grid.Columns.Add(c);
+                }
+            }
+        }
+
+        private void ClearItems(object sender, EventArgs e)
+        {
+            // Empties both grids' lists. Any numbers derived from clips.Count then restart at 0.
+            clips.Clear();
+            outputItems.Clear();
+        }
+
+        private void OnBrowseClick(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Multiselect = true;
+            ky(dialog, GetResourceString(1704));
+            // A cancelled dialog leaves the clip list unchanged.
+            if (DialogResult.OK != dialog.ShowDialog(this))
+            {
+                return;
+            }
+            string[] files = dialog.FileNames;
+            for (int i = 0; i < files.Length; i++)
+            {
+                VideoItem item = new VideoItem();
+                iv(item, files[i]);
+                // Numbered the same way as dropped files, zero-based and one-based from the count
+                // before the add.
+                ix(item, clips.Count);
+                iy(item, clips.Count + 1);
+                iz(item, DownloadTask.None);
+                clips.Add(item);
+            }
+        }
+
+        private void OnImportClick(object sender, EventArgs e)
+        {
+            string text = Clipboard.GetText();
+            // An empty or non-text clipboard returns here without touching the list.
+            if (string.IsNullOrEmpty(text))
+            {
+                return;
+            }
+            // RemoveEmptyEntries drops blank lines, so trailing separators or empty rows add no
+            // items. Lines are not trimmed or checked, so any non-empty text becomes a clip.
+            string[] lines = text.Split(new string[] { GetResourceString(1816) }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < lines.Length; i++)
+            {
+                VideoItem item = new VideoItem();
+                iv(item, lines[i]);
+                ix(item, clips.Count);
+                iy(item, clips.Count + 1);
+                iz(item, DownloadTask.Download);
+                clips.Add(item);
+            }
+        }
+    }
+}
