@@ -293,7 +293,6 @@ namespace Downloader
 			public SegmentWorker()
 			{
 				Bootstrapper.WarmUp();
-				ajw(this);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using videoGenerator.entity;
-using videoGenerator.other;
 
 namespace Jobs
 {

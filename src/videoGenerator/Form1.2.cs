@@ -16,25 +16,24 @@ namespace videoGenerator
 
         public Form1()
         {
-            hw();
+            RunAppStartup();
             // Default frame size is 1280x720 until changed elsewhere.
             frameWidth = 1280;
             frameHeight = 720;
             outputName = GetResourceString(1440);
             logFormat = "";
-            borderPen = new Pen(hx(), 2f);
+            borderPen = new Pen(GetRedColor(), 2f);
             currentFile = "";
             indexByName = new Dictionary<string, int>();
             framesByIndex = new Dictionary<int, ApiResponse>();
             frameIndices = new List<int>();
-            hy(this);
             // Runs last, after every field above has been set.
             InitializeControls();
         }
 
         private void OnFormLoad(object sender, EventArgs e)
         {
-            workingFolder = ia(hz(GetResourceString(1454)), GetResourceString(1466));
+            workingFolder = (string)CombinePath(GetEnvironmentVariableValue(GetResourceString(1454)), GetResourceString(1466));
             // Creates the working folder on first run. CreateDirectory would also succeed if the
             // folder already existed.
             if (!Directory.Exists(workingFolder))
@@ -55,13 +54,13 @@ namespace videoGenerator
             frameGrid.DataSource = outputItems;
             clipGrid.DragEnter += new DragEventHandler(OnGridDragEnter);
             clipGrid.DragDrop += new DragEventHandler(ImportDroppedFiles);
-            ii(clipGrid, new DataGridViewCellEventHandler(OnGridCellClick));
-            ij(frameGrid, new DataGridViewCellEventHandler(HandleCellClick));
+            AddDataGridViewCellDoubleClick(clipGrid, new DataGridViewCellEventHandler(OnGridCellClick));
+            AddDataGridViewCellClick(frameGrid, new DataGridViewCellEventHandler(HandleCellClick));
             audioPathTextBox.DragEnter += new DragEventHandler(OnInputPathDragEnter);
             audioPathTextBox.DragDrop += new DragEventHandler(OnInputPathDrop);
             heightUpDown.ValueChanged += new EventHandler(OnMinutesChanged);
             secondsBox.ValueChanged += new EventHandler(OnSecondsChanged);
-            SetText(audioNameTextBox, ia(im(il()), GetResourceString(1494)));
+            SetText(audioNameTextBox, CombinePath(GetAppDomainBaseDirectory(GetCurrentAppDomain()), GetResourceString(1494)));
             // Replaces the default outputName set in the constructor with the text just placed in
             // the box.
             outputName = audioNameTextBox.Text;
@@ -95,16 +94,16 @@ namespace videoGenerator
             {
                 string path = files.GetValue(i).ToString();
                 VideoItem item = new VideoItem();
-                iv(item, path);
+                SetUrlItemUrl(item, path);
                 // Both numbers come from clips.Count read before the Add, so the first is
                 // zero-based and the second one-based. The third clip added gets 2 and 3. Items
                 // keep these numbers when earlier rows are removed.
-                ix(item, clips.Count);
-                iy(item, clips.Count + 1);
+                SetUrlItemIndex(item, clips.Count);
+                SetUrlItemId(item, clips.Count + 1);
                 // Dropped and browsed files get DownloadTask.None, while pasted lines get
                 // DownloadTask.Download. That is the only difference between the three ways of
                 // adding clips.
-                iz(item, DownloadTask.None);
+                ApplyUrlItemOptions(item, DownloadTask.None);
                 clips.Add(item);
             }
         }
@@ -150,29 +149,29 @@ namespace videoGenerator
 
         private void StyleGrid(DataGridView grid)
         {
-            jf(grid, false);
-            jg(grid, false);
-            jh(grid, false);
-            ji(grid, true);
-            jj(grid, false);
+            SetDataGridViewAutoGenerateColumns(grid, false);
+            SetDataGridViewAllowUserToAddRows(grid, false);
+            SetDataGridViewAllowUserToDeleteRows(grid, false);
+            SetDataGridViewAllowUserToResizeColumns(grid, true);
+            SetDataGridViewAllowUserToResizeRows(grid, false);
             grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            jm(grid, jl());
+            SetDataGridViewBackgroundColor(grid, GetWhiteColor());
             grid.BorderStyle = BorderStyle.Fixed3D;
             grid.CellBorderStyle = DataGridViewCellBorderStyle.Single;
             grid.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.None;
             SetColumnHeadersHeightSizeMode(grid, DataGridViewColumnHeadersHeightSizeMode.DisableResizing);
             grid.ColumnHeadersHeight = 30;
-            jr(grid, true);
-            js(grid, false);
-            jt(grid, false);
+            SetDataGridViewMultiSelect(grid, true);
+            SetDataGridViewReadOnly(grid, false);
+            SetDataGridViewRowHeadersVisible(grid, false);
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             grid.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-            jx(grid, true);
-            jy(grid, true);
+            SetDataGridViewEnableHeadersVisualStyles(grid, true);
+            SetDataGridViewColumnHeadersVisible(grid, true);
             grid.EditMode = DataGridViewEditMode.EditProgrammatically;
             // Every grid styled here validates through OnGridCellFormatting, so both grids share
             // the same index and order checks.
-            ka(grid, new DataGridViewCellEventHandler(OnGridCellFormatting));
+            AddDataGridViewCellEndEdit(grid, new DataGridViewCellEventHandler(OnGridCellFormatting));
         }
 
         private void OnGridCellClick(object sender, DataGridViewCellEventArgs e)
@@ -209,7 +208,7 @@ namespace videoGenerator
                 VideoItem item = row.DataBoundItem as VideoItem;
                 // The index is stored before ValidateFrameOrder runs, so the order check sees the
                 // new value. A failed check shows a message but does not undo the change.
-                ix(item, index);
+                SetUrlItemIndex(item, index);
                 bool valid = ValidateFrameOrder();
                 if (!valid)
                 {
@@ -229,9 +228,9 @@ namespace videoGenerator
             {
                 {
                     DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                    kp(c, GetResourceString(1560));
-                    kq(c, GetResourceString(1568));
-                    kr(c, GetResourceString(1568));
+                    SetDataGridViewColumnDataPropertyName(c, GetResourceString(1560));
+                    SetDataGridViewColumnHeaderText(c, GetResourceString(1568));
+                    SetDataGridViewColumnName(c, GetResourceString(1568));
                     c.FillWeight = 100f;
                     DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
                     cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -241,9 +240,9 @@ namespace videoGenerator
                 }
                 {
                     DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                    kp(c, GetResourceString(1576));
-                    kq(c, GetResourceString(1586));
-                    kr(c, GetResourceString(1576));
+                    SetDataGridViewColumnDataPropertyName(c, GetResourceString(1576));
+                    SetDataGridViewColumnHeaderText(c, GetResourceString(1586));
+                    SetDataGridViewColumnName(c, GetResourceString(1576));
                     c.FillWeight = 556f;
                     DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
                     cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -253,9 +252,9 @@ namespace videoGenerator
                 }
                 {
                     DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                    kp(c, GetResourceString(1598));
-                    kq(c, GetResourceString(1612));
-                    kr(c, GetResourceString(1598));
+                    SetDataGridViewColumnDataPropertyName(c, GetResourceString(1598));
+                    SetDataGridViewColumnHeaderText(c, GetResourceString(1612));
+                    SetDataGridViewColumnName(c, GetResourceString(1598));
                     c.FillWeight = 120f;
                     DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
                     cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -265,9 +264,9 @@ namespace videoGenerator
                 }
                 {
                     DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                    kp(c, GetResourceString(1630));
-                    kq(c, GetResourceString(1650));
-                    kr(c, GetResourceString(1630));
+                    SetDataGridViewColumnDataPropertyName(c, GetResourceString(1630));
+                    SetDataGridViewColumnHeaderText(c, GetResourceString(1650));
+                    SetDataGridViewColumnName(c, GetResourceString(1630));
                     c.FillWeight = 120f;
                     DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
                     cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -280,9 +279,9 @@ namespace videoGenerator
             {
                 {
                     DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                    kp(c, GetResourceString(1560));
-                    kq(c, GetResourceString(1568));
-                    kr(c, GetResourceString(1568));
+                    SetDataGridViewColumnDataPropertyName(c, GetResourceString(1560));
+                    SetDataGridViewColumnHeaderText(c, GetResourceString(1568));
+                    SetDataGridViewColumnName(c, GetResourceString(1568));
                     c.FillWeight = 100f;
                     DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
                     cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -292,9 +291,9 @@ namespace videoGenerator
                 }
                 {
                     DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                    kp(c, GetResourceString(1630));
-                    kq(c, GetResourceString(1664));
-                    kr(c, GetResourceString(1630));
+                    SetDataGridViewColumnDataPropertyName(c, GetResourceString(1630));
+                    SetDataGridViewColumnHeaderText(c, GetResourceString(1664));
+                    SetDataGridViewColumnName(c, GetResourceString(1630));
                     c.FillWeight = 120f;
                     DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
                     cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -304,9 +303,9 @@ namespace videoGenerator
                 }
                 {
                     DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                    kp(c, GetResourceString(1680));
-                    kq(c, GetResourceString(1692));
-                    kr(c, GetResourceString(1680));
+                    SetDataGridViewColumnDataPropertyName(c, GetResourceString(1680));
+                    SetDataGridViewColumnHeaderText(c, GetResourceString(1692));
+                    SetDataGridViewColumnName(c, GetResourceString(1680));
                     c.FillWeight = 120f;
                     DataGridViewCellStyle cstyle = new DataGridViewCellStyle();
                     cstyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -328,7 +327,7 @@ namespace videoGenerator
         {
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Multiselect = true;
-            ky(dialog, GetResourceString(1704));
+            SetFileDialogFilter(dialog, GetResourceString(1704));
             // A cancelled dialog leaves the clip list unchanged.
             if (DialogResult.OK != dialog.ShowDialog(this))
             {
@@ -338,12 +337,12 @@ namespace videoGenerator
             for (int i = 0; i < files.Length; i++)
             {
                 VideoItem item = new VideoItem();
-                iv(item, files[i]);
+                SetUrlItemUrl(item, files[i]);
                 // Numbered the same way as dropped files, zero-based and one-based from the count
                 // before the add.
-                ix(item, clips.Count);
-                iy(item, clips.Count + 1);
-                iz(item, DownloadTask.None);
+                SetUrlItemIndex(item, clips.Count);
+                SetUrlItemId(item, clips.Count + 1);
+                ApplyUrlItemOptions(item, DownloadTask.None);
                 clips.Add(item);
             }
         }
@@ -362,10 +361,10 @@ namespace videoGenerator
             for (int i = 0; i < lines.Length; i++)
             {
                 VideoItem item = new VideoItem();
-                iv(item, lines[i]);
-                ix(item, clips.Count);
-                iy(item, clips.Count + 1);
-                iz(item, DownloadTask.Download);
+                SetUrlItemUrl(item, lines[i]);
+                SetUrlItemIndex(item, clips.Count);
+                SetUrlItemId(item, clips.Count + 1);
+                ApplyUrlItemOptions(item, DownloadTask.Download);
                 clips.Add(item);
             }
         }

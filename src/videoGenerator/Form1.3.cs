@@ -24,17 +24,17 @@ namespace videoGenerator {
 
         private void AddDurationItem(object e, EventArgs o) {
             VideoItem item = new VideoItem();
-            // Index is 1-based and follows the list length. It is not renumbered when items are
+            // Id is 1-based and follows the list length. It is not renumbered when items are
             // removed, so gaps or duplicates can appear.
-            item.Index = outputItems.Count + 1;
+            item.Id = outputItems.Count + 1;
             // Three up-downs give hours, minutes and seconds, so 1, 2 and 3 make 1*3600 + 2*60 + 3
             // = 3723. The cast to int drops any fraction.
-            item.Seconds = (int)(durationUpDown.Value * 3600 + heightUpDown.Value * 60 + secondsBox.Value);
+            item.Index = (int)(durationUpDown.Value * 3600 + heightUpDown.Value * 60 + secondsBox.Value);
             outputItems.Add(item);
         }
 
         /// <summary>
-        /// Sets e.Image on every path: the loaded frame scaled to frameWidth x frameHeight, or a
+        /// Sets e's thumbnail on every path: the loaded frame scaled to frameWidth x frameHeight, or a
         /// blank bitmap of that size when loading fails. o counts retries and starts at 0.
         /// </summary>
         private void LoadFrameImage(VideoItem e, int o = 0) {
@@ -46,20 +46,20 @@ namespace videoGenerator {
                     // take the source of the last clip that starts before this item
                     for (int i = 0; i < clips.Count; i++) {
                         // Relies on clips being ordered by start time. An item before every clip
-                        // keeps its own Source and SourceType, and one past the last clip takes
+                        // keeps its own Url and parent task, and one past the last clip takes
                         // the last clip's source.
-                        if (clips[i].Seconds > e.Seconds) {
+                        if (clips[i].Index > e.Index) {
                             break;
                         }
-                        e.Source = clips[i].Source;
-                        e.SourceType = clips[i].SourceType;
+                        e.Url = clips[i].Url;
+                        e.SetParentTask(clips[i].GetParentTask());
                     }
-                    // A SourceType of 0 reads a local file. Any other value downloads e.Source.
-                    if (e.SourceType == 0) {
-                        image = Image.FromFile(e.Source);
+                    // A parent task of 0 (DownloadTask.None) reads a local file. Any other value downloads e.Url.
+                    if (e.GetParentTask() == 0) {
+                        image = Image.FromFile(e.Url);
                         bitmap = new Bitmap(image, frameWidth, frameHeight);
                     } else {
-                        HttpHelper.Execute(context, (string)GetResourceString(2808), e.Source, null, null);
+                        HttpHelper.Execute(context, (string)GetResourceString(2808), e.Url, null, null);
                         Stream stream = context.Response.GetResponseStream();
                         image = Image.FromStream(stream);
                         bitmap = new Bitmap(image, frameWidth, frameHeight);
@@ -76,12 +76,11 @@ namespace videoGenerator {
                     // retry a few times
                     if (o < 5) {
                         // The image and context are released before recursing. The finally block
-                        // below disposes them again, so Dispose is expected to tolerate a second
-                        // call.
+                        // below releases them again; HttpHelper.Clear tolerates a second call.
                         if (image != null) {
                             image.Dispose();
                         }
-                        context.Dispose();
+                        HttpHelper.Clear(context);
                         LoadFrameImage(e, o + 1);
                     }
                 }
@@ -89,13 +88,13 @@ namespace videoGenerator {
                 if (image != null) {
                     image.Dispose();
                 }
-                context.Dispose();
-                // Because this runs after any nested retry has set e.Image, a failed outer attempt
+                HttpHelper.Clear(context);
+                // Because this runs after any nested retry has set e's thumbnail, a failed outer attempt
                 // leaves bitmap null and replaces the retry's frame with a blank one.
                 if (bitmap != null) {
-                    e.Image = bitmap;
+                    e.SetThumbnail(bitmap);
                 } else {
-                    e.Image = new Bitmap(frameWidth, frameHeight);
+                    e.SetThumbnail(new Bitmap(frameWidth, frameHeight));
                 }
             }
         }
@@ -119,11 +118,11 @@ namespace videoGenerator {
         private void CopyItemsToOutput(object e, EventArgs o) {
             foreach (VideoItem clip in clips) {
                 VideoItem item = new VideoItem();
-                // SourceType is not copied, so each copy keeps the default from VideoItem. Index
+                // The parent task is not copied, so each copy keeps the default from VideoItem. Id
                 // continues from the current length of outputItems.
-                item.Seconds = clip.Seconds;
-                item.Source = clip.Source;
-                item.Index = outputItems.Count + 1;
+                item.Index = clip.Index;
+                item.Url = clip.Url;
+                item.Id = outputItems.Count + 1;
                 outputItems.Add(item);
             }
         }
@@ -312,7 +311,7 @@ namespace videoGenerator {
         /// <summary>
         /// Every user-visible string and format in this class comes from here by numeric key.
         /// </summary>
-        internal static object GetResourceString(int e) {
+        internal static string GetResourceString(int e) {
             return m.ResourceStrings.atf(e);
         }
 

@@ -639,9 +639,7 @@ namespace videoGenerator {
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public PreviewContext() {
-                // The warm-up call comes first, before pk receives the new instance.
                 Form1.PreviewContext.EnsureAppReady();
-                Form1.PreviewContext.pk(this);
             }
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -695,8 +693,6 @@ namespace videoGenerator {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public ToggleState() {
                 Form1.ToggleState.EnsureRuntimeReady();
-                // The warm-up call comes first, before pu receives the new instance.
-                Form1.ToggleState.pu(this);
             }
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
