@@ -30,21 +30,13 @@ namespace Transcoding
         public void Run(string cmd)
         {
             Process p = new Process();
-            string cmdText = Environment.CommandLine;
             p.StartInfo.CreateNoWindow = true;
             p.StartInfo.UseShellExecute = false;
             p.StartInfo.RedirectStandardInput = true;
             p.StartInfo.RedirectStandardOutput = true;
             p.StartInfo.RedirectStandardError = true;
             p.ErrorDataReceived += new DataReceivedEventHandler(Out_ErrorDataReceived);
-            // Keeps everything up to the last backslash of the command line, e.g.
-            // "C:\app\cvideo.exe" gives C:\app\ and then C:\app\encode\ffmpeg.exe.
-            cmdText = cmdText.Substring(0, cmdText.LastIndexOf('\\') + 1);
-            if(cmdText.Substring(0, 1) == "\"")
-            {
-                cmdText = cmdText.Substring(1);
-            }
-            p.StartInfo.FileName = cmdText + @"encode\ffmpeg.exe";
+            p.StartInfo.FileName = EncoderPath();
             p.StartInfo.Arguments = cmd;
 
             // BeginErrorReadLine only works after Start, because the encoder writes its log to
@@ -58,10 +50,28 @@ namespace Transcoding
             changeStatus(100);
         }
 
+        /// <summary>
+        /// The bundled encoder beside the program.
+        /// </summary>
+        internal static string EncoderPath()
+        {
+            string cmdText = Environment.CommandLine;
+            // Keeps everything up to the last backslash of the command line, e.g.
+            // "C:\app\cvideo.exe" gives C:\app\ and then C:\app\encode\ffmpeg.exe.
+            cmdText = cmdText.Substring(0, cmdText.LastIndexOf('\\') + 1);
+            if(cmdText.Substring(0, 1) == "\"")
+            {
+                cmdText = cmdText.Substring(1);
+            }
+            return cmdText + @"encode\ffmpeg.exe";
+        }
+
         void Out_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
-            string patternDuration = "Duration: (.*?), start";
-            string secondDuration = "Duration: (.*?), bitrate";
+            // The input's "Duration: 00:01:02.50, start" line and the progress lines'
+            // "time=00:00:30.00" give hours, minutes, seconds and hundredths.
+            string patternDuration = @"Duration: (\d+):(\d+):(\d+)\.(\d+), start";
+            string secondDuration = @"time=(\d+):(\d+):(\d+)\.(\d+)";
             if (!string.IsNullOrEmpty(e.Data))
             {
                 Console.WriteLine(e.Data);

@@ -27,7 +27,7 @@ namespace videoGenerator.utility
                     string[] strArray2 = str.Split(new char[] { '\x1644' }, StringSplitOptions.RemoveEmptyEntries);
                     item.URL = strArray2[0];
                     item.Time = Convert.ToDouble(strArray2[1]);
-                    item.Range = string.Format("{0}-{1}", strArray2[2]);
+                    item.Range = strArray2[2];
                     // The key and IV are read only when both are present; otherwise they stay
                     // unset.
                     if (strArray2.Length >= 5)
