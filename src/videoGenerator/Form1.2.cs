@@ -220,6 +220,22 @@ namespace videoGenerator
             }
         }
 
+        /// <summary>
+        /// True while the clips' start seconds do not go down from one row to the next, which
+        /// LoadFrameImage relies on.
+        /// </summary>
+        private bool ValidateFrameOrder()
+        {
+            for (int i = 1; i < clips.Count; i++)
+            {
+                if (clips[i].Index < clips[i - 1].Index)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         private void AddGridColumns(DataGridView grid)
         {
             // The two grids get different column sets, chosen by the grid's Name. Renaming a grid
