@@ -128,15 +128,23 @@ namespace videoGenerator {
         }
 
         private void ShowFirstTab(object e, EventArgs o) {
-            mainTabControl.SelectedIndex = 0;
+            // CheckedChanged comes for the radio being unchecked too; only the checked one picks
+            // its tab, or the two would switch tabs back and forth through SyncRadioChecks.
+            if (firstRadio.Checked) {
+                mainTabControl.SelectedIndex = 0;
+            }
         }
 
         private void ShowSecondTab(object e, EventArgs o) {
-            mainTabControl.SelectedIndex = 1;
+            if (jsonModeRadio.Checked) {
+                mainTabControl.SelectedIndex = 1;
+            }
         }
 
         private void ShowThirdTab(object e, EventArgs o) {
-            mainTabControl.SelectedIndex = 2;
+            if (drawModeRadio.Checked) {
+                mainTabControl.SelectedIndex = 2;
+            }
         }
 
         /// <summary>
