@@ -144,7 +144,8 @@ namespace videoGenerator
 
                 // Each picture is shown up to the next one's second, the first from 0 and the last
                 // up to the input's end. A picture that another replaces at the same second gets no
-                // time. The last is named twice, as the concat list takes the last duration only so.
+                // time. The last is named again at the end, so that the fps filter repeats it up to
+                // there before trim cuts the video at the input's length.
                 List<KeyValuePair<string, int>> ordered = indexByName.OrderBy(pair => pair.Value).ToList();
                 StringBuilder list = new StringBuilder("ffconcat version 1.0\n");
                 string last = null;
@@ -163,7 +164,7 @@ namespace videoGenerator
                 File.WriteAllText(listPath, list.ToString());
 
                 RefreshInputText("Encoding " + outputName);
-                string cmd = string.Format("-y -f concat -safe 0 -i \"{0}\" -i \"{1}\" -map 0:v -map 1:a? -vf format=yuv420p -r 25 -c:v libx264 -c:a aac -t {2} -f mp4 \"{3}\"",
+                string cmd = string.Format("-y -f concat -safe 0 -i \"{0}\" -i \"{1}\" -map 0:v -map 1:a? -vf fps=25,trim=duration={2},format=yuv420p -c:v libx264 -c:a aac -t {2} -f mp4 \"{3}\"",
                     listPath, ReadMediaName(input), durationSeconds, outputName);
                 FfmpegRunner runner = new FfmpegRunner(new VideoTask[] { input }, (task, state, progress) => RefreshInputText(state + " " + progress), durationSeconds);
                 SetTextTarget(runner, cmd);
