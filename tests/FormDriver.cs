@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -58,6 +60,23 @@ namespace cvideo.Tests
         public static void Raise(object control, string onMethod, object args)
         {
             control.GetType().GetMethod(onMethod, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null).Invoke(control, new[] { args });
+        }
+
+        /// <summary>
+        /// A picture file of one colour in the test's folder.
+        /// </summary>
+        public string Picture(string name, Color colour)
+        {
+            string path = Path.Combine(Folder, name);
+            using (Bitmap bitmap = new Bitmap(32, 18))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(colour);
+                }
+                bitmap.Save(path, ImageFormat.Png);
+            }
+            return path;
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Imaging;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Segments;
@@ -19,16 +17,7 @@ namespace cvideo.Tests
         /// </summary>
         internal static VideoItem ClipAndFrame(FormDriver ui, Color colour)
         {
-            string picture = Path.Combine(ui.Folder, "clip.png");
-            using (Bitmap bitmap = new Bitmap(64, 36))
-            {
-                using (Graphics graphics = Graphics.FromImage(bitmap))
-                {
-                    graphics.Clear(colour);
-                }
-                bitmap.Save(picture, ImageFormat.Png);
-            }
-            ui.Get<BindingList<VideoItem>>("clips").Add(new VideoItem { Url = picture, Index = 0, Id = 1 });
+            ui.Get<BindingList<VideoItem>>("clips").Add(new VideoItem { Url = ui.Picture("clip.png", colour), Index = 0, Id = 1 });
             VideoItem frame = new VideoItem { Index = 2, Id = 1 };
             ui.Get<BindingList<VideoItem>>("outputItems").Add(frame);
             ui.Get<RadioButton>("drawModeRadio").Checked = true;
@@ -44,13 +33,15 @@ namespace cvideo.Tests
         }
 
         /// <summary>
-        /// Drags with the left button from a quarter to a half of the window's size.
+        /// Drags with the left button in the open frame window, between points given as fractions
+        /// of its size.
         /// </summary>
-        internal static void Drag(DrawImage window)
+        internal static void Drag(float fromX, float fromY, float toX, float toY)
         {
+            DrawImage window = Application.OpenForms.OfType<DrawImage>().Single();
             Size size = window.ClientSize;
-            FormDriver.Raise(window, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, size.Width / 4, size.Height / 4, 0));
-            FormDriver.Raise(window, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, size.Width / 2, size.Height / 2, 0));
+            FormDriver.Raise(window, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, (int)(size.Width * fromX), (int)(size.Height * fromY), 0));
+            FormDriver.Raise(window, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, (int)(size.Width * toX), (int)(size.Height * toY), 0));
         }
 
         [Fact]
@@ -90,7 +81,7 @@ namespace cvideo.Tests
             {
                 VideoItem frame = ClipAndFrame(ui, Color.Blue);
                 ClickThirdColumn(ui);
-                Drag(Application.OpenForms.OfType<DrawImage>().Single());
+                Drag(0.25f, 0.25f, 0.5f, 0.5f);
 
                 Bitmap thumbnail = frame.GetThumbnail();
                 Assert.Equal(Color.Red.ToArgb(), thumbnail.GetPixel(480, 270).ToArgb());

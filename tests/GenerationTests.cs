@@ -2,13 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Segments;
-using videoGenerator.forms;
 using Xunit;
 
 namespace cvideo.Tests
@@ -52,20 +50,6 @@ namespace cvideo.Tests
             }
         }
 
-        private static string Picture(FormDriver ui, string name, Color colour)
-        {
-            string path = Path.Combine(ui.Folder, name);
-            using (Bitmap bitmap = new Bitmap(32, 18))
-            {
-                using (Graphics graphics = Graphics.FromImage(bitmap))
-                {
-                    graphics.Clear(colour);
-                }
-                bitmap.Save(path, ImageFormat.Png);
-            }
-            return path;
-        }
-
         private static bool RedLineAt(string video, double second)
         {
             return Enumerable.Range(357, 6).Any(y => FrameAt(video, second, 640, y).R > 100);
@@ -77,8 +61,8 @@ namespace cvideo.Tests
             using (FormDriver ui = new FormDriver())
             {
                 BindingList<VideoItem> clips = ui.Get<BindingList<VideoItem>>("clips");
-                clips.Add(new VideoItem { Url = Picture(ui, "red.png", Color.Red), Index = 0, Id = 1 });
-                clips.Add(new VideoItem { Url = Picture(ui, "blue.png", Color.Blue), Index = 2, Id = 2 });
+                clips.Add(new VideoItem { Url = ui.Picture("red.png", Color.Red), Index = 0, Id = 1 });
+                clips.Add(new VideoItem { Url = ui.Picture("blue.png", Color.Blue), Index = 2, Id = 2 });
 
                 string output = Generate(ui);
 
@@ -95,7 +79,7 @@ namespace cvideo.Tests
         {
             using (FormDriver ui = new FormDriver())
             {
-                ui.Get<BindingList<VideoItem>>("clips").Add(new VideoItem { Url = Picture(ui, "black.png", Color.Black), Index = 0, Id = 1 });
+                ui.Get<BindingList<VideoItem>>("clips").Add(new VideoItem { Url = ui.Picture("black.png", Color.Black), Index = 0, Id = 1 });
                 ui.Get<RadioButton>("jsonModeRadio").Checked = true;
                 ui.Get<TextBox>("jsonInput").Text = "[{\"id\": 1, \"timeoff\": 1, \"fragments\": [0, 360, 1280, 360], \"cmd\": \"line\"}]";
 
@@ -113,10 +97,7 @@ namespace cvideo.Tests
             {
                 FrameWindowTests.ClipAndFrame(ui, Color.Black);
                 FrameWindowTests.ClickThirdColumn(ui);
-                DrawImage window = Application.OpenForms.OfType<DrawImage>().Single();
-                Size size = window.ClientSize;
-                FormDriver.Raise(window, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, size.Height / 2, 0));
-                FormDriver.Raise(window, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, size.Width - 1, size.Height / 2, 0));
+                FrameWindowTests.Drag(0, 0.5f, 0.99f, 0.5f);
 
                 string output = Generate(ui);
 
