@@ -88,19 +88,21 @@ namespace videoGenerator
                 ClearIntRecordDictionary(framesByIndex);
                 frameIndices.Clear();
                 VideoTask input = new VideoTask();
-                input.SetSourcePath(currentFile);
                 if (IsRemote(currentFile))
                 {
                     SetEntityUrl(input, currentFile);
                     SetEntityName(input, GetBaseName(currentFile));
                     input.SetTargetPath(workingFolder);
-                    input.SetSourcePath(null);
                     RefreshInputText("Downloading " + currentFile);
                     if (!IsItemReady(input))
                     {
                         RefreshInputText("The download of " + currentFile + " failed.");
                         return;
                     }
+                }
+                else
+                {
+                    input.SetSourcePath(currentFile);
                 }
                 StoreItem(input);
                 durationSeconds = (int)GetMediaDuration(input).TotalSeconds;
