@@ -83,7 +83,7 @@ namespace Media
             HttpContext context = new HttpContext();
             try
             {
-                HttpHelper.Execute(context, "GET", url);
+                HttpHelper.Execute(context, m.ResourceStrings.atf(2808), url);
                 string json;
                 using (StreamReader reader = new StreamReader(context.Response.GetResponseStream(), Encoding.UTF8))
                 {

@@ -198,7 +198,7 @@ namespace videoGenerator
             HttpContext context = new HttpContext();
             try
             {
-                HttpHelper.Execute(context, "GET", (string)GetItemUrl(clip));
+                HttpHelper.Execute(context, GetResourceString(2808), (string)GetItemUrl(clip));
                 using (Stream stream = (Stream)OpenResponseStream(GetHttpResponse(context)))
                 using (Image image = (Image)LoadImageStream(stream))
                 {
