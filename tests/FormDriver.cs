@@ -3,7 +3,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -77,6 +80,38 @@ namespace cvideo.Tests
                 bitmap.Save(path, ImageFormat.Png);
             }
             return path;
+        }
+
+        /// <summary>
+        /// Answers the next requests on a loopback port with the given statuses in turn, a 200 with
+        /// the file's bytes, and returns the file's address there.
+        /// </summary>
+        public static string Serve(string file, params int[] statuses)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Thread server = new Thread(() =>
+            {
+                foreach (int status in statuses)
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (NetworkStream stream = client.GetStream())
+                    {
+                        StreamReader request = new StreamReader(stream);
+                        while (!string.IsNullOrEmpty(request.ReadLine()))
+                        {
+                        }
+                        byte[] body = status == 200 ? File.ReadAllBytes(file) : new byte[0];
+                        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " Status\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                        stream.Write(head, 0, head.Length);
+                        stream.Write(body, 0, body.Length);
+                    }
+                }
+                listener.Stop();
+            });
+            server.IsBackground = true;
+            server.Start();
+            return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/" + Path.GetFileName(file);
         }
 
         /// <summary>

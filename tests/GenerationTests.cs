@@ -107,6 +107,22 @@ namespace cvideo.Tests
         }
 
         [Fact]
+        public void APictureThatTheServerRefusesStopsWithTheServersAnswer()
+        {
+            using (FormDriver ui = new FormDriver())
+            {
+                VideoItem clip = new VideoItem { Url = FormDriver.Serve(ui.Picture("red.png", Color.Red), 404), Index = 0, Id = 1 };
+                clip.SetParentTask(d.DownloadTask.Download);
+                ui.Get<BindingList<VideoItem>>("clips").Add(clip);
+
+                string output = Generate(ui);
+
+                Assert.Contains("(404)", ui.Get<TextBox>("inputBox").Text);
+                Assert.False(File.Exists(output));
+            }
+        }
+
+        [Fact]
         public void WithoutClipsNothingIsMade()
         {
             using (FormDriver ui = new FormDriver())

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
 using System.Net;
 using System.Net.Configuration;
 using System.Net.Security;
@@ -63,18 +64,21 @@ namespace videoGenerator
 				if (method.ToLower() == (string)m.ResourceStrings.atf(4870))
 				{
 					context.Request.ContentType = (string)m.ResourceStrings.atf(4882);
-					// postStr must not be null when this branch runs. Otherwise GetBytes throws,
-					// and the exception is swallowed below.
+					// postStr must not be null when this branch runs. Otherwise GetBytes throws.
 					byte[] bytes = Encoding.UTF8.GetBytes(postStr);
-					context.Request.GetRequestStream().Write(bytes, 0, bytes.Length);
+					using (Stream requestStream = context.Request.GetRequestStream())
+					{
+						requestStream.Write(bytes, 0, bytes.Length);
+					}
 				}
 				context.Request.UserAgent = (string)m.ResourceStrings.atf(4952);
-				// Any failure is swallowed, so callers must check context.Response for null rather
-				// than rely on an exception.
+				// Any failure reaches the caller as an exception, before context.Response is set.
 				context.Response = (HttpWebResponse)context.Request.GetResponse();
 			}
-			catch
+			catch (WebException ex)
 			{
+				CloseErrorResponse(ex);
+				throw;
 			}
 		}
 
@@ -98,12 +102,28 @@ namespace videoGenerator
 					context.Request.ContentType = (string)m.ResourceStrings.atf(4882);
 					string text = postStr;
 					byte[] array = Encoding.UTF8.GetBytes(text);
-					context.Request.GetRequestStream().Write(array, 0, array.Length);
+					using (Stream requestStream = context.Request.GetRequestStream())
+					{
+						requestStream.Write(array, 0, array.Length);
+					}
 				}
 				context.Response = (HttpWebResponse)context.Request.GetResponse();
 			}
-			catch
+			catch (WebException ex)
 			{
+				CloseErrorResponse(ex);
+				throw;
+			}
+		}
+
+		/// <summary>
+		/// An error status comes with a response of its own, which the caller never sees.
+		/// </summary>
+		private static void CloseErrorResponse(WebException ex)
+		{
+			if (ex.Response != null)
+			{
+				ex.Response.Close();
 			}
 		}
 
