@@ -60,6 +60,22 @@ namespace cvideo.Tests
         }
 
         [Fact]
+        public void APictureThatLoadsOnARetryStaysTheFramesThumbnail()
+        {
+            using (FormDriver ui = new FormDriver())
+            {
+                VideoItem frame = ClipAndFrame(ui, Color.Blue);
+                VideoItem clip = ui.Get<BindingList<VideoItem>>("clips")[0];
+                clip.Url = FormDriver.Serve(clip.Url, 503, 200);
+                clip.SetParentTask(d.DownloadTask.Download);
+                ClickThirdColumn(ui);
+
+                Assert.Single(Application.OpenForms.OfType<DrawImage>());
+                Assert.Equal(Color.Blue.ToArgb(), frame.GetThumbnail().GetPixel(640, 360).ToArgb());
+            }
+        }
+
+        [Fact]
         public void ClickIsRefusedWithTheSecondSourceItem()
         {
             using (FormDriver ui = new FormDriver())

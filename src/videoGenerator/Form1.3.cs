@@ -89,11 +89,11 @@ namespace videoGenerator {
                     image.Dispose();
                 }
                 HttpHelper.Clear(context);
-                // Because this runs after any nested retry has set e's thumbnail, a failed outer attempt
-                // leaves bitmap null and replaces the retry's frame with a blank one.
+                // A failed attempt leaves bitmap null. One that retried leaves e's thumbnail to its
+                // retry; only the last attempt sets a blank one.
                 if (bitmap != null) {
                     e.SetThumbnail(bitmap);
-                } else {
+                } else if (o >= 5) {
                     e.SetThumbnail(new Bitmap(frameWidth, frameHeight));
                 }
             }
