@@ -40,15 +40,13 @@ namespace cvideo.Tests
         }
 
         [Fact]
-        public void MaskParserStopsAtALineWithAMissingField()
+        public void MaskParserFailsOnALineWithAMissingField()
         {
             string text = "http://h/a.ts" + Field + "4" + Field + "bytes=0-9" + Environment.NewLine
                 + "http://h/b.ts" + Field + "4" + Environment.NewLine
                 + "http://h/c.ts" + Field + "4" + Field + "bytes=10-19";
 
-            List<Fragment> fragments = MaskParser.ParseMaskFormatStringToM3u8(text).Fragments;
-
-            Assert.Equal(new[] { "http://h/a.ts" }, fragments.Select(f => f.URL));
+            Assert.Throws<IndexOutOfRangeException>(() => MaskParser.ParseMaskFormatStringToM3u8(text));
         }
 
         [Fact]

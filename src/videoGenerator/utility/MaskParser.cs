@@ -7,8 +7,8 @@ namespace videoGenerator.utility
     public class MaskParser
     {
         /// <summary>
-        /// Each line becomes one fragment. Any exception stops parsing and returns the fragments
-        /// read so far instead of propagating.
+        /// Each line becomes one fragment. A line that does not parse fails the whole playlist, so
+        /// that no fragment is lost unnoticed.
         /// </summary>
         public static M3u8 ParseMaskFormatStringToM3u8(string maskFormatString)
         {
@@ -46,6 +46,7 @@ namespace videoGenerator.utility
             }
             catch
             {
+                throw;
             }
             m3u.Fragments = fragments;
             return m3u;
