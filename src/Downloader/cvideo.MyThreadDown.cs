@@ -207,11 +207,16 @@ namespace Downloader
 			worker.owner = this;
 			worker.segmentBytesWritten = 0;
 			Thread thread = new Thread(worker.Run);
-			threads.Add(thread);
-			// segmentProgress gets one entry for every started thread, retries included, so it can
-			// hold more entries than there are segments.
-			segmentProgress.Add(0);
-			thread.Name = m.ResourceStrings.atf(3868) + threads.Count;
+			// Workers that fail start their retries from their own threads, so the lists are
+			// changed under syncRoot.
+			lock (syncRoot)
+			{
+				threads.Add(thread);
+				// segmentProgress gets one entry for every started thread, retries included, so it
+				// can hold more entries than there are segments.
+				segmentProgress.Add(0);
+				thread.Name = m.ResourceStrings.atf(3868) + threads.Count;
+			}
 			thread.IsBackground = true;
 			thread.Start();
 		}
@@ -277,7 +282,7 @@ namespace Downloader
 
 		private sealed partial class SegmentWorker
 		{
-			public int segmentBytesWritten;
+			public long segmentBytesWritten;
 
 			public SegmentedDownloader owner;
 

@@ -290,7 +290,7 @@ namespace Downloads
         private void BeginDownload(int threadId, int workstart, int workend, int retry = 0)
         {
             RijndaelManaged rijndael = new RijndaelManaged();
-            rijndael.Padding = PaddingMode.Zeros;
+            rijndael.Padding = PaddingMode.PKCS7;
             rijndael.Mode = CipherMode.CBC;
             // processed counts completed segments in this thread only. The resume index is
             // workstart + processed.
@@ -310,12 +310,11 @@ namespace Downloads
                             Directory.CreateDirectory(LookupString(3224));
                         }
 
-                        // A segment without its own headers takes the task's headers. That is the
-                        // same dictionary object, so the range value written below is also written
-                        // into the task's headers.
+                        // A segment without its own headers takes a copy of the task's headers, so
+                        // the range value written below stays its own.
                         if (frag.Headers == null)
                         {
-                            frag.Headers = _download.Headers;
+                            frag.Headers = _download.Headers == null ? null : new Dictionary<string, string>(_download.Headers);
                             if (frag.Headers == null)
                             {
                                 frag.Headers = new Dictionary<string, string>();
@@ -438,8 +437,13 @@ namespace Downloads
                 }
             });
 
-            threadList.Add(thread);
-            thread.Name = LookupString(3868) + threadList.Count;
+            // A failed thread starts its retry from its own thread, so the list is changed under
+            // the lock.
+            lock (_lock)
+            {
+                threadList.Add(thread);
+                thread.Name = LookupString(3868) + threadList.Count;
+            }
             thread.IsBackground = true;
             thread.Start();
         }
@@ -459,11 +463,15 @@ namespace Downloads
                 try
                 {
                     //START Key格式兼容处理 转换为byte数组 网络抓取(http开始)
-                    if (key_group.ContainsKey(frag.KeyURI))
+                    // Segment threads share the cache, so it is read and written under the lock.
+                    lock (_lock)
                     {
-                        result = key_group[frag.KeyURI];
-                        if (null != result)
-                            return result;
+                        if (key_group.ContainsKey(frag.KeyURI))
+                        {
+                            result = key_group[frag.KeyURI];
+                            if (null != result)
+                                return result;
+                        }
                     }
                     HttpHelper.Execute(httpContext, LookupString(2808), frag.KeyURI, _download.Headers, null);
 
@@ -492,10 +500,13 @@ namespace Downloads
                     }
                     pStream.Close();
                     result = pStream.ToArray();
-                    if (!key_group.ContainsKey(frag.KeyURI))
-                        key_group.Add(frag.KeyURI, result);
-                    else
-                        key_group[frag.KeyURI] = result;
+                    lock (_lock)
+                    {
+                        if (!key_group.ContainsKey(frag.KeyURI))
+                            key_group.Add(frag.KeyURI, result);
+                        else
+                            key_group[frag.KeyURI] = result;
+                    }
                     //END Key格式兼容处理 转换为byte数组
                 }
                 catch
