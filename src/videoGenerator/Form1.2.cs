@@ -341,25 +341,27 @@ namespace videoGenerator
 
         private void OnBrowseClick(object sender, EventArgs e)
         {
-            OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Multiselect = true;
-            SetFileDialogFilter(dialog, GetResourceString(1704));
-            // A cancelled dialog leaves the clip list unchanged.
-            if (DialogResult.OK != dialog.ShowDialog(this))
+            using (OpenFileDialog dialog = new OpenFileDialog())
             {
-                return;
-            }
-            string[] files = dialog.FileNames;
-            for (int i = 0; i < files.Length; i++)
-            {
-                VideoItem item = new VideoItem();
-                SetUrlItemUrl(item, files[i]);
-                // Numbered the same way as dropped files, zero-based and one-based from the count
-                // before the add.
-                SetUrlItemIndex(item, clips.Count);
-                SetUrlItemId(item, clips.Count + 1);
-                ApplyUrlItemOptions(item, DownloadTask.None);
-                clips.Add(item);
+                dialog.Multiselect = true;
+                SetFileDialogFilter(dialog, GetResourceString(1704));
+                // A cancelled dialog leaves the clip list unchanged.
+                if (DialogResult.OK != dialog.ShowDialog(this))
+                {
+                    return;
+                }
+                string[] files = dialog.FileNames;
+                for (int i = 0; i < files.Length; i++)
+                {
+                    VideoItem item = new VideoItem();
+                    SetUrlItemUrl(item, files[i]);
+                    // Numbered the same way as dropped files, zero-based and one-based from the count
+                    // before the add.
+                    SetUrlItemIndex(item, clips.Count);
+                    SetUrlItemId(item, clips.Count + 1);
+                    ApplyUrlItemOptions(item, DownloadTask.None);
+                    clips.Add(item);
+                }
             }
         }
 
