@@ -67,7 +67,7 @@ namespace cvideo.Tests
                 VideoItem frame = ClipAndFrame(ui, Color.Blue);
                 VideoItem clip = ui.Get<BindingList<VideoItem>>("clips")[0];
                 clip.Url = FormDriver.Serve(clip.Url, 503, 200);
-                clip.SetParentTask(d.DownloadTask.Download);
+                clip.SetDownloadTask(DownloadTask.Download);
                 ClickThirdColumn(ui);
 
                 Assert.Single(Application.OpenForms.OfType<DrawImage>());

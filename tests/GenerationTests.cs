@@ -112,7 +112,7 @@ namespace cvideo.Tests
             using (FormDriver ui = new FormDriver())
             {
                 VideoItem clip = new VideoItem { Url = FormDriver.Serve(ui.Picture("red.png", Color.Red), 404), Index = 0, Id = 1 };
-                clip.SetParentTask(d.DownloadTask.Download);
+                clip.SetDownloadTask(DownloadTask.Download);
                 ui.Get<BindingList<VideoItem>>("clips").Add(clip);
 
                 string output = Generate(ui);

@@ -35,7 +35,7 @@ namespace cvideo.Tests
                 Assert.Equal("/pictures/b.png", clips[1].Url);
                 Assert.Equal(1, clips[1].Index);
                 Assert.Equal(2, clips[1].Id);
-                Assert.Equal(d.DownloadTask.None, clips[1].GetParentTask());
+                Assert.Equal(DownloadTask.None, clips[1].GetDownloadTask());
                 Assert.Equal(2, grid.Rows.Count);
             }
         }
@@ -52,7 +52,7 @@ namespace cvideo.Tests
                 BindingList<VideoItem> clips = ui.Get<BindingList<VideoItem>>("clips");
                 Assert.Equal(2, clips.Count);
                 Assert.Equal("http://127.0.0.1/b.png", clips[1].Url);
-                Assert.Equal(d.DownloadTask.Download, clips[0].GetParentTask());
+                Assert.Equal(DownloadTask.Download, clips[0].GetDownloadTask());
             }
         }
 

@@ -61,15 +61,15 @@ namespace Segments
             set { edit = value; }
         }
 
-        private d.DownloadTask item;
-        internal d.DownloadTask GetParentTask()
+        private DownloadTask downloadTask;
+        internal DownloadTask GetDownloadTask()
         {
-            return item;
+            return downloadTask;
         }
 
-        internal void SetParentTask(d.DownloadTask value)
+        internal void SetDownloadTask(DownloadTask value)
         {
-            item = value;
+            downloadTask = value;
         }
 
     }

@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using Segments;
 using Api;
-using d;
 
 namespace videoGenerator
 {
@@ -103,7 +102,7 @@ namespace videoGenerator
                 // Dropped and browsed files get DownloadTask.None, while pasted lines get
                 // DownloadTask.Download. That is the only difference between the three ways of
                 // adding clips.
-                ApplyUrlItemOptions(item, DownloadTask.None);
+                SetUrlItemDownloadTask(item, DownloadTask.None);
                 clips.Add(item);
             }
         }
@@ -359,7 +358,7 @@ namespace videoGenerator
                     // before the add.
                     SetUrlItemIndex(item, clips.Count);
                     SetUrlItemId(item, clips.Count + 1);
-                    ApplyUrlItemOptions(item, DownloadTask.None);
+                    SetUrlItemDownloadTask(item, DownloadTask.None);
                     clips.Add(item);
                 }
             }
@@ -382,7 +381,7 @@ namespace videoGenerator
                 SetUrlItemUrl(item, lines[i]);
                 SetUrlItemIndex(item, clips.Count);
                 SetUrlItemId(item, clips.Count + 1);
-                ApplyUrlItemOptions(item, DownloadTask.Download);
+                SetUrlItemDownloadTask(item, DownloadTask.Download);
                 clips.Add(item);
             }
         }

@@ -9,7 +9,6 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Segments;
-using d;
 using Api;
 using Stubs;
 using Newtonsoft.Json;
@@ -478,9 +477,9 @@ namespace videoGenerator
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ApplyUrlItemOptions(object item, DownloadTask task)
+        internal static void SetUrlItemDownloadTask(object item, DownloadTask task)
         {
-            ((VideoItem)item).SetParentTask(task);
+            ((VideoItem)item).SetDownloadTask(task);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

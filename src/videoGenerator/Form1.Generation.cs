@@ -8,7 +8,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Api;
-using d;
 using Jobs;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -188,7 +187,7 @@ namespace videoGenerator
         /// </summary>
         private Bitmap LoadPicture(VideoItem clip)
         {
-            if (GetImageData(clip) == DownloadTask.None)
+            if (GetItemDownloadTask(clip) == DownloadTask.None)
             {
                 Image image = (Image)LoadImageFile(GetItemUrl(clip));
                 Bitmap bitmap = new Bitmap(image, frameWidth, frameHeight);

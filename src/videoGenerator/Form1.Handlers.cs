@@ -46,16 +46,16 @@ namespace videoGenerator {
                     // take the source of the last clip that starts before this item
                     for (int i = 0; i < clips.Count; i++) {
                         // Relies on clips being ordered by start time. An item before every clip
-                        // keeps its own Url and parent task, and one past the last clip takes
+                        // keeps its own Url and download task, and one past the last clip takes
                         // the last clip's source.
                         if (clips[i].Index > e.Index) {
                             break;
                         }
                         e.Url = clips[i].Url;
-                        e.SetParentTask(clips[i].GetParentTask());
+                        e.SetDownloadTask(clips[i].GetDownloadTask());
                     }
-                    // A parent task of 0 (DownloadTask.None) reads a local file. Any other value downloads e.Url.
-                    if (e.GetParentTask() == 0) {
+                    // A download task of 0 (DownloadTask.None) reads a local file. Any other value downloads e.Url.
+                    if (e.GetDownloadTask() == 0) {
                         image = Image.FromFile(e.Url);
                         bitmap = new Bitmap(image, frameWidth, frameHeight);
                     } else {
@@ -118,7 +118,7 @@ namespace videoGenerator {
         private void CopyItemsToOutput(object e, EventArgs o) {
             foreach (VideoItem clip in clips) {
                 VideoItem item = new VideoItem();
-                // The parent task is not copied, so each copy keeps the default from VideoItem. Id
+                // The download task is not copied, so each copy keeps the default from VideoItem. Id
                 // continues from the current length of outputItems.
                 item.Index = clip.Index;
                 item.Url = clip.Url;

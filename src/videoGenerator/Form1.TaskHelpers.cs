@@ -12,7 +12,6 @@ namespace videoGenerator {
     using System.Windows.Forms;
     using Jobs;
     using Stubs;
-    using d;
     using Api;
     using Segments;
     using Media;
@@ -338,8 +337,8 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static d.DownloadTask GetImageData(object e) {
-            return ((Segments.VideoItem)(e)).GetParentTask();
+        internal static Segments.DownloadTask GetItemDownloadTask(object e) {
+            return ((Segments.VideoItem)(e)).GetDownloadTask();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,4 +1,4 @@
-namespace d
+namespace Segments
 {
     /// <summary>
     /// Where a clip's picture comes from: None is a local file, Download a URL fetched over HTTP.
