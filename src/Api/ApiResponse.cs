@@ -19,12 +19,12 @@ namespace Api
         /// <summary>
         /// Reads and writes the timeoff field.
         /// </summary>
-        public int GetLevel()
+        public int GetTimeOffset()
         {
             return timeoff;
         }
 
-        public void SetLevel(int value)
+        public void SetTimeOffset(int value)
         {
             timeoff = value;
         }
@@ -32,22 +32,22 @@ namespace Api
         /// <summary>
         /// Returns the stored array itself, so changes made by the caller are seen here too.
         /// </summary>
-        public Newtonsoft.Json.Linq.JArray GetEntries()
+        public Newtonsoft.Json.Linq.JArray GetFragments()
         {
             return fragments;
         }
 
-        public void SetEntries(Newtonsoft.Json.Linq.JArray value)
+        public void SetFragments(Newtonsoft.Json.Linq.JArray value)
         {
             fragments = value;
         }
 
-        public string GetLabel()
+        public string GetCommand()
         {
             return cmd;
         }
 
-        public void SetLabel(string value)
+        public void SetCommand(string value)
         {
             cmd = value;
         }

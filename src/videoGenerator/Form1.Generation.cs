@@ -81,7 +81,7 @@ namespace videoGenerator
             SetControlsEnabled(false);
             try
             {
-                RunTask(workingFolder);
+                DeleteDirectoryTree(workingFolder);
                 Directory.CreateDirectory(workingFolder);
                 ClearStringIntDictionary(indexByName);
                 ClearIntRecordDictionary(framesByIndex);
@@ -93,7 +93,7 @@ namespace videoGenerator
                     SetEntityName(input, GetBaseName(currentFile));
                     input.SetTargetPath(workingFolder);
                     RefreshInputText("Downloading " + currentFile);
-                    if (!IsItemReady(input))
+                    if (!TryDownload(input))
                     {
                         RefreshInputText("The download of " + currentFile + " failed.");
                         return;
@@ -103,9 +103,9 @@ namespace videoGenerator
                 {
                     input.SetSourcePath(currentFile);
                 }
-                StoreItem(input);
+                ProcessVideo(input);
                 durationSeconds = (int)GetMediaDuration(input).TotalSeconds;
-                RefreshInputText("Input " + ReadMediaName(input) + ": " + durationSeconds + " s");
+                RefreshInputText("Input " + GetTaskSourcePath(input) + ": " + durationSeconds + " s");
 
                 List<KeyValuePair<int, Bitmap>> pictures = new List<KeyValuePair<int, Bitmap>>();
                 foreach (VideoItem clip in clips)
@@ -119,27 +119,27 @@ namespace videoGenerator
                     {
                         ApiResponse frame = new ApiResponse();
                         SetRecordId(frame, (int)(JToken)GetJsonProperty(record, "id"));
-                        SetRecordIndex(frame, (int)(JToken)GetJsonProperty(record, "timeoff"));
-                        SetRecordItems(frame, GetJsonProperty(record, "fragments"));
-                        SetRecordName(frame, (string)(JToken)GetJsonProperty(record, "cmd"));
+                        SetRecordTimeOffset(frame, (int)(JToken)GetJsonProperty(record, "timeoff"));
+                        SetRecordFragments(frame, GetJsonProperty(record, "fragments"));
+                        SetRecordCommand(frame, (string)(JToken)GetJsonProperty(record, "cmd"));
                         framesByIndex[frame.Id] = frame;
                         frameIndices.Add(frame.Id);
-                        Bitmap bitmap = new Bitmap(PictureAt(pictures, frame.GetLevel()));
+                        Bitmap bitmap = new Bitmap(PictureAt(pictures, frame.GetTimeOffset()));
                         Graphics graphics = (Graphics)CreateGraphics(bitmap);
-                        JArray points = (JArray)GetRecordKey(frame);
+                        JArray points = (JArray)GetRecordFragments(frame);
                         for (int i = 2; i + 1 < CountJsonItems(points); i += 2)
                         {
                             DrawLineSegment(graphics, borderPen, new Point((int)points[i - 2], (int)points[i - 1]), new Point((int)points[i], (int)points[i + 1]));
                         }
                         DisposeGraphics(graphics);
-                        SavePicture(bitmap, frame.GetLevel());
+                        SavePicture(bitmap, frame.GetTimeOffset());
                     }
                 }
                 else if (IsChecked(drawModeRadio))
                 {
                     foreach (VideoItem item in outputItems)
                     {
-                        SavePicture((Bitmap)GetItemStatus(item) ?? PictureAt(pictures, item.Index), item.Index);
+                        SavePicture((Bitmap)GetItemThumbnail(item) ?? PictureAt(pictures, item.Index), item.Index);
                     }
                 }
 
@@ -166,9 +166,9 @@ namespace videoGenerator
 
                 RefreshInputText("Encoding " + outputName);
                 string cmd = string.Format("-y -f concat -safe 0 -i \"{0}\" -i \"{1}\" -map 0:v -map 1:a? -vf fps=25,trim=duration={2},format=yuv420p -c:v libx264 -c:a aac -t {2} -f mp4 \"{3}\"",
-                    listPath, ReadMediaName(input), durationSeconds, outputName);
+                    listPath, GetTaskSourcePath(input), durationSeconds, outputName);
                 FfmpegRunner runner = new FfmpegRunner(new VideoTask[] { input }, (task, state, progress) => RefreshInputText(state + " " + progress), durationSeconds);
-                SetTextTarget(runner, cmd);
+                RunEncoder(runner, cmd);
                 RefreshInputText("Written " + outputName);
             }
             catch (Exception ex)

@@ -42,7 +42,7 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void RunTask(object e) {
+        internal static void DeleteDirectoryTree(object e) {
             Media.MediaHelpers.DeleteDirectoryTree(e);
         }
         
@@ -147,7 +147,7 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object LoadItem(object e) {
+        internal static object HexToBytes(object e) {
             return Media.MediaHelpers.HexToBytes(e);
         }
         
@@ -214,7 +214,7 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetTextTarget(object e, object o) {
+        internal static void RunEncoder(object e, object o) {
             ((Transcoding.FfmpegRunner)(e)).Run(((string)(o)));
         }
         
@@ -280,7 +280,7 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void StoreItem(object e) {
+        internal static void ProcessVideo(object e) {
             Media.MediaHelpers.ProcessVideo(e);
         }
         
@@ -290,17 +290,17 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadMediaSource(object e) {
+        internal static object GetTaskTargetPath(object e) {
             return ((Jobs.VideoTask)(e)).GetTargetPath();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadMediaName(object e) {
+        internal static object GetTaskSourcePath(object e) {
             return ((Jobs.VideoTask)(e)).GetSourcePath();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool IsItemReady(object e) {
+        internal static bool TryDownload(object e) {
             return Media.MediaHelpers.TryDownload(e);
         }
         
@@ -381,13 +381,13 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetRecordKey(object e) {
-            return ((Api.ApiResponse)(e)).GetEntries();
+        internal static object GetRecordFragments(object e) {
+            return ((Api.ApiResponse)(e)).GetFragments();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetRecordValue(object e) {
-            return ((Api.ApiResponse)(e)).GetLabel();
+        internal static object GetRecordCommand(object e) {
+            return ((Api.ApiResponse)(e)).GetCommand();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -447,7 +447,7 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetItemStatus(object e) {
+        internal static object GetItemThumbnail(object e) {
             return ((Segments.VideoItem)(e)).GetThumbnail();
         }
         
@@ -468,18 +468,18 @@ namespace videoGenerator {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetRecordIndex(object e, int o) {
-            ((Api.ApiResponse)(e)).SetLevel(o);
+        internal static void SetRecordTimeOffset(object e, int o) {
+            ((Api.ApiResponse)(e)).SetTimeOffset(o);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetRecordItems(object e, object o) {
-            ((Api.ApiResponse)(e)).SetEntries(((Newtonsoft.Json.Linq.JArray)(o)));
+        internal static void SetRecordFragments(object e, object o) {
+            ((Api.ApiResponse)(e)).SetFragments(((Newtonsoft.Json.Linq.JArray)(o)));
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetRecordName(object e, object o) {
-            ((Api.ApiResponse)(e)).SetLabel(((string)(o)));
+        internal static void SetRecordCommand(object e, object o) {
+            ((Api.ApiResponse)(e)).SetCommand(((string)(o)));
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
