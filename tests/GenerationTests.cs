@@ -35,8 +35,8 @@ namespace cvideo.Tests
             string output = Path.Combine(ui.Folder, "out.video");
             typeof(videoGenerator.Form1).GetField("outputName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ui.Form, output);
             ui.Get<TextBox>("audioPathTextBox").Text = tone;
-            ui.Get<Button>("browseButton").PerformClick();
-            Assert.True(ui.PumpUntil(() => ui.MessageBoxes > 0, 120), ui.Get<TextBox>("inputBox").Text);
+            ui.Get<Button>("generateButton").PerformClick();
+            Assert.True(ui.PumpUntil(() => ui.MessageBoxes > 0, 120), ui.Get<TextBox>("logTextBox").Text);
             return output;
         }
 
@@ -117,7 +117,7 @@ namespace cvideo.Tests
 
                 string output = Generate(ui);
 
-                Assert.Contains("(404)", ui.Get<TextBox>("inputBox").Text);
+                Assert.Contains("(404)", ui.Get<TextBox>("logTextBox").Text);
                 Assert.False(File.Exists(output));
             }
         }
@@ -127,7 +127,7 @@ namespace cvideo.Tests
         {
             using (FormDriver ui = new FormDriver())
             {
-                ui.Get<Button>("browseButton").PerformClick();
+                ui.Get<Button>("generateButton").PerformClick();
 
                 Assert.Equal(1, ui.MessageBoxes);
                 Assert.False(File.Exists(ui.Get<string>("outputName")));

@@ -16,7 +16,7 @@ namespace cvideo.Tests
             {
                 Assert.True(Directory.Exists(Path.Combine(ui.Folder, m.ResourceStrings.atf(1466))));
                 string output = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, m.ResourceStrings.atf(1494));
-                Assert.Equal(output, ui.Get<TextBox>("audioNameTextBox").Text);
+                Assert.Equal(output, ui.Get<TextBox>("outputPathTextBox").Text);
                 Assert.Equal(output, ui.Get<string>("outputName"));
             }
         }
@@ -47,7 +47,7 @@ namespace cvideo.Tests
             {
                 string separator = m.ResourceStrings.atf(1816);
                 Clipboard.SetText("http://127.0.0.1/a.png" + separator + separator + "http://127.0.0.1/b.png");
-                ui.Get<ToolStripButton>("openToolButton").PerformClick();
+                ui.Get<ToolStripButton>("pasteToolButton").PerformClick();
 
                 BindingList<VideoItem> clips = ui.Get<BindingList<VideoItem>>("clips");
                 Assert.Equal(2, clips.Count);
@@ -62,8 +62,8 @@ namespace cvideo.Tests
             using (FormDriver ui = new FormDriver())
             {
                 ui.Get<RadioButton>("drawModeRadio").Checked = true;
-                NumericUpDown hours = ui.Get<NumericUpDown>("durationUpDown");
-                NumericUpDown minutes = ui.Get<NumericUpDown>("heightUpDown");
+                NumericUpDown hours = ui.Get<NumericUpDown>("hoursUpDown");
+                NumericUpDown minutes = ui.Get<NumericUpDown>("minutesUpDown");
                 NumericUpDown seconds = ui.Get<NumericUpDown>("secondsBox");
                 hours.Value = 1;
                 minutes.Value = 59;
@@ -72,8 +72,8 @@ namespace cvideo.Tests
                 Assert.Equal(new[] { 2m, 0m, 0m }, new[] { hours.Value, minutes.Value, seconds.Value });
 
                 seconds.Value = 5;
-                ui.Get<Button>("addButton2").PerformClick();
-                ui.Get<Button>("addButton2").PerformClick();
+                ui.Get<Button>("addFrameButton").PerformClick();
+                ui.Get<Button>("addFrameButton").PerformClick();
                 BindingList<VideoItem> frames = ui.Get<BindingList<VideoItem>>("outputItems");
                 Assert.Equal(7205, frames[1].Index);
                 Assert.Equal(2, frames[1].Id);
@@ -91,7 +91,7 @@ namespace cvideo.Tests
                 clips.Add(new VideoItem { Url = "/pictures/a.png", Index = 0, Id = 1 });
                 clips.Add(new VideoItem { Url = "/pictures/b.png", Index = 4, Id = 2 });
 
-                ui.Get<Button>("audioClearButton").PerformClick();
+                ui.Get<Button>("copyClipsButton").PerformClick();
                 Assert.Equal(2, frames.Count);
                 Assert.Equal("/pictures/b.png", frames[1].Url);
                 Assert.Equal(4, frames[1].Index);
@@ -100,11 +100,11 @@ namespace cvideo.Tests
                 DataGridView grid = ui.Get<DataGridView>("frameGrid");
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
-                ui.Get<Button>("addButton").PerformClick();
+                ui.Get<Button>("removeFramesButton").PerformClick();
                 Assert.Equal(new[] { 4 }, new[] { frames[0].Index });
 
-                ui.Get<Button>("audioClearButton").PerformClick();
-                ui.Get<Button>("audioBrowseButton").PerformClick();
+                ui.Get<Button>("copyClipsButton").PerformClick();
+                ui.Get<Button>("clearFramesButton").PerformClick();
                 Assert.Empty(frames);
                 Assert.Equal(2, clips.Count);
             }
@@ -118,8 +118,8 @@ namespace cvideo.Tests
                 BindingList<VideoItem> clips = ui.Get<BindingList<VideoItem>>("clips");
                 clips.Add(new VideoItem { Url = "/pictures/a.png", Index = 0, Id = 1 });
                 ui.Get<RadioButton>("drawModeRadio").Checked = true;
-                ui.Get<Button>("audioClearButton").PerformClick();
-                ui.Get<ToolStripButton>("audioToolButton").PerformClick();
+                ui.Get<Button>("copyClipsButton").PerformClick();
+                ui.Get<ToolStripButton>("clearToolButton").PerformClick();
                 Assert.Empty(clips);
                 Assert.Empty(ui.Get<BindingList<VideoItem>>("outputItems"));
             }

@@ -57,12 +57,12 @@ namespace videoGenerator
             AddDataGridViewCellClick(frameGrid, new DataGridViewCellEventHandler(HandleCellClick));
             audioPathTextBox.DragEnter += new DragEventHandler(OnInputPathDragEnter);
             audioPathTextBox.DragDrop += new DragEventHandler(OnInputPathDrop);
-            heightUpDown.ValueChanged += new EventHandler(OnMinutesChanged);
+            minutesUpDown.ValueChanged += new EventHandler(OnMinutesChanged);
             secondsBox.ValueChanged += new EventHandler(OnSecondsChanged);
-            SetText(audioNameTextBox, CombinePath(GetAppDomainBaseDirectory(GetCurrentAppDomain()), GetResourceString(1494)));
+            SetText(outputPathTextBox, CombinePath(GetAppDomainBaseDirectory(GetCurrentAppDomain()), GetResourceString(1494)));
             // Replaces the default outputName set in the constructor with the text just placed in
             // the box.
-            outputName = audioNameTextBox.Text;
+            outputName = outputPathTextBox.Text;
         }
 
         private void OnInputPathDrop(object sender, DragEventArgs e)
@@ -120,29 +120,29 @@ namespace videoGenerator
         }
 
         /// <summary>
-        /// Rolls 60 seconds over into one more on heightUpDown, so 1:59 stepped up one second
-        /// becomes 2:00. This only fires if secondsBox allows the value 60. Setting heightUpDown
-        /// here raises OnMinutesChanged, which can carry again into durationUpDown.
+        /// Rolls 60 seconds over into one more on minutesUpDown, so 1:59 stepped up one second
+        /// becomes 2:00. This only fires if secondsBox allows the value 60. Setting minutesUpDown
+        /// here raises OnMinutesChanged, which can carry again into hoursUpDown.
         /// </summary>
         private void OnSecondsChanged(object sender, EventArgs e)
         {
             if (secondsBox.Value == 60m)
             {
                 secondsBox.Value = 0m;
-                heightUpDown.Value = heightUpDown.Value + 1;
+                minutesUpDown.Value = minutesUpDown.Value + 1;
             }
         }
 
         /// <summary>
-        /// Same carry one level up: at 60, heightUpDown resets to 0 and durationUpDown gains one.
+        /// Same carry one level up: at 60, minutesUpDown resets to 0 and hoursUpDown gains one.
         /// It can be reached from OnSecondsChanged, so 0:59:59 plus one second ends as 1:00:00.
         /// </summary>
         private void OnMinutesChanged(object sender, EventArgs e)
         {
-            if (heightUpDown.Value == 60m)
+            if (minutesUpDown.Value == 60m)
             {
-                heightUpDown.Value = 0m;
-                durationUpDown.Value = durationUpDown.Value + 1;
+                minutesUpDown.Value = 0m;
+                hoursUpDown.Value = hoursUpDown.Value + 1;
             }
         }
 

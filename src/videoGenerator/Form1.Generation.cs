@@ -92,10 +92,10 @@ namespace videoGenerator
                     SetEntityUrl(input, currentFile);
                     SetEntityName(input, GetBaseName(currentFile));
                     input.SetTargetPath(workingFolder);
-                    RefreshInputText("Downloading " + currentFile);
+                    AppendLog("Downloading " + currentFile);
                     if (!TryDownload(input))
                     {
-                        RefreshInputText("The download of " + currentFile + " failed.");
+                        AppendLog("The download of " + currentFile + " failed.");
                         return;
                     }
                 }
@@ -105,7 +105,7 @@ namespace videoGenerator
                 }
                 ProcessVideo(input);
                 durationSeconds = (int)GetMediaDuration(input).TotalSeconds;
-                RefreshInputText("Input " + GetTaskSourcePath(input) + ": " + durationSeconds + " s");
+                AppendLog("Input " + GetTaskSourcePath(input) + ": " + durationSeconds + " s");
 
                 List<KeyValuePair<int, Bitmap>> pictures = new List<KeyValuePair<int, Bitmap>>();
                 foreach (VideoItem clip in clips)
@@ -164,16 +164,16 @@ namespace videoGenerator
                 string listPath = Path.Combine(workingFolder, "pictures.txt");
                 File.WriteAllText(listPath, list.ToString());
 
-                RefreshInputText("Encoding " + outputName);
+                AppendLog("Encoding " + outputName);
                 string cmd = string.Format("-y -f concat -safe 0 -i \"{0}\" -i \"{1}\" -map 0:v -map 1:a? -vf fps=25,trim=duration={2},format=yuv420p -c:v libx264 -c:a aac -t {2} -f mp4 \"{3}\"",
                     listPath, GetTaskSourcePath(input), durationSeconds, outputName);
-                FfmpegRunner runner = new FfmpegRunner(new VideoTask[] { input }, (task, state, progress) => RefreshInputText(state + " " + progress), durationSeconds);
+                FfmpegRunner runner = new FfmpegRunner(new VideoTask[] { input }, (task, state, progress) => AppendLog(state + " " + progress), durationSeconds);
                 RunEncoder(runner, cmd);
-                RefreshInputText("Written " + outputName);
+                AppendLog("Written " + outputName);
             }
             catch (Exception ex)
             {
-                RefreshInputText(ex.Message);
+                AppendLog(ex.Message);
             }
             finally
             {
@@ -232,7 +232,7 @@ namespace videoGenerator
             string name = "picture" + indexByName.Count + ".png";
             bitmap.Save(Path.Combine(workingFolder, name), ImageFormat.Png);
             indexByName.Add(name, second);
-            RefreshInputText(name + ": from " + second + " s");
+            AppendLog(name + ": from " + second + " s");
         }
     }
 }

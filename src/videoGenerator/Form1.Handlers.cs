@@ -10,16 +10,16 @@ using Segments;
 
 namespace videoGenerator {
     public partial class Form1 : Form {
-        private void RefreshInputText(string e) {
+        private void AppendLog(string e) {
             // marshal to the UI thread when needed
-            if (inputBox.InvokeRequired) {
+            if (logTextBox.InvokeRequired) {
                 Action o = delegate {
-                    RefreshInputText(e);
+                    AppendLog(e);
                 };
-                inputBox.Invoke(o);
+                logTextBox.Invoke(o);
                 return;
             }
-            inputBox.AppendText(e + GetResourceString(1816));
+            logTextBox.AppendText(e + GetResourceString(1816));
         }
 
         private void AddDurationItem(object e, EventArgs o) {
@@ -29,7 +29,7 @@ namespace videoGenerator {
             item.Id = outputItems.Count + 1;
             // Three up-downs give hours, minutes and seconds, so 1, 2 and 3 make 1*3600 + 2*60 + 3
             // = 3723. The cast to int drops any fraction.
-            item.Index = (int)(durationUpDown.Value * 3600 + heightUpDown.Value * 60 + secondsBox.Value);
+            item.Index = (int)(hoursUpDown.Value * 3600 + minutesUpDown.Value * 60 + secondsBox.Value);
             outputItems.Add(item);
         }
 
@@ -173,8 +173,8 @@ namespace videoGenerator {
             }
             // The chosen path is kept both in the text box and in outputName. A cancelled dialog
             // changes neither.
-            audioNameTextBox.Text = dialog.FileName;
-            outputName = audioNameTextBox.Text;
+            outputPathTextBox.Text = dialog.FileName;
+            outputName = outputPathTextBox.Text;
         }
 
         private void CaptureSourceIndex(object e, EventArgs o) {
@@ -210,7 +210,7 @@ namespace videoGenerator {
             foreach (KeyValuePair<string, int> pair in indexByName) {
                 builder.AppendFormat((string)GetResourceString(3014), pair.Key, pair.Value);
             }
-            // The text is split on the same line separator that RefreshInputText appends to each
+            // The text is split on the same line separator that AppendLog appends to each
             // entry.
             string[] lines = builder.ToString().Split(new string[] { (string)GetResourceString(1816) }, StringSplitOptions.None);
             // With at least three pieces, the third from the end is added to the summary. When the
@@ -230,27 +230,27 @@ namespace videoGenerator {
                 Invoke(o);
                 return;
             }
-            audioAddButton.Enabled = e;
-            browseButton.Enabled = e;
-            playToolButton.Enabled = e;
-            openToolButton.Enabled = e;
-            newToolButton.Enabled = e;
-            audioToolButton.Enabled = e;
+            outputBrowseButton.Enabled = e;
+            generateButton.Enabled = e;
+            browseToolButton.Enabled = e;
+            pasteToolButton.Enabled = e;
+            generateToolButton.Enabled = e;
+            clearToolButton.Enabled = e;
             firstRadio.Enabled = e;
             jsonModeRadio.Enabled = e;
             drawModeRadio.Enabled = e;
             mainTabControl.Enabled = e;
-            addButton2.Enabled = e;
-            audioClearButton.Enabled = e;
-            addButton.Enabled = e;
-            audioBrowseButton.Enabled = e;
+            addFrameButton.Enabled = e;
+            copyClipsButton.Enabled = e;
+            removeFramesButton.Enabled = e;
+            clearFramesButton.Enabled = e;
             audioFormatComboBox.Enabled = e;
         }
 
         private void HandleKeyDown(object e, KeyEventArgs o) {
             // Ctrl+A selects all text
             if (o.Control && o.KeyCode == Keys.A) {
-                inputBox.SelectAll();
+                logTextBox.SelectAll();
             }
         }
 
@@ -262,8 +262,8 @@ namespace videoGenerator {
             }
             // The chosen path is kept both in the text box and in outputName. A cancelled dialog
             // changes neither.
-            audioNameTextBox.Text = dialog.FileName;
-            outputName = audioNameTextBox.Text;
+            outputPathTextBox.Text = dialog.FileName;
+            outputName = outputPathTextBox.Text;
         }
 
         private void ShowAbout(object e, EventArgs o) {

@@ -643,9 +643,9 @@ namespace videoGenerator {
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void WriteStatus() {
-                // This writes to inputBox, so it must run on the UI thread, for example through
+                // This writes to logTextBox, so it must run on the UI thread, for example through
                 // InvokeOnControl. No separator is added between Prefix and the resource text.
-                Form1.PreviewContext.AppendLine(this.Owner.inputBox, Form1.PreviewContext.ConcatStrings(this.Prefix, Form1.PreviewContext.GetResourceText(1816)));
+                Form1.PreviewContext.AppendLine(this.Owner.logTextBox, Form1.PreviewContext.ConcatStrings(this.Prefix, Form1.PreviewContext.GetResourceText(1816)));
             }
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -698,24 +698,24 @@ namespace videoGenerator {
             public void UpdateControlStates() {
                 // Every change here touches controls, so this must run on the UI thread. The same
                 // flag goes to each item, so the order of the calls has no effect.
-                Form1.ToggleState.SetControlEnabled(this.Owner.audioAddButton, this.EnableState);
-                Form1.ToggleState.SetControlEnabled(this.Owner.browseButton, this.EnableState);
+                Form1.ToggleState.SetControlEnabled(this.Owner.outputBrowseButton, this.EnableState);
+                Form1.ToggleState.SetControlEnabled(this.Owner.generateButton, this.EnableState);
                 // Toolbar buttons are ToolStripItems, not Controls. They need their own setter and
                 // are left untouched when other controls are disabled.
-                Form1.ToggleState.SetToolItemEnabled(this.Owner.playToolButton, this.EnableState);
-                Form1.ToggleState.SetToolItemEnabled(this.Owner.openToolButton, this.EnableState);
-                Form1.ToggleState.SetToolItemEnabled(this.Owner.newToolButton, this.EnableState);
-                Form1.ToggleState.SetToolItemEnabled(this.Owner.audioToolButton, this.EnableState);
+                Form1.ToggleState.SetToolItemEnabled(this.Owner.browseToolButton, this.EnableState);
+                Form1.ToggleState.SetToolItemEnabled(this.Owner.pasteToolButton, this.EnableState);
+                Form1.ToggleState.SetToolItemEnabled(this.Owner.generateToolButton, this.EnableState);
+                Form1.ToggleState.SetToolItemEnabled(this.Owner.clearToolButton, this.EnableState);
                 Form1.ToggleState.SetControlEnabled(this.Owner.firstRadio, this.EnableState);
                 Form1.ToggleState.SetControlEnabled(this.Owner.jsonModeRadio, this.EnableState);
                 Form1.ToggleState.SetControlEnabled(this.Owner.drawModeRadio, this.EnableState);
                 // Disabling the tab control also disables everything on its pages, including
                 // controls not named in this list.
                 Form1.ToggleState.SetControlEnabled(this.Owner.mainTabControl, this.EnableState);
-                Form1.ToggleState.SetControlEnabled(this.Owner.addButton2, this.EnableState);
-                Form1.ToggleState.SetControlEnabled(this.Owner.audioClearButton, this.EnableState);
-                Form1.ToggleState.SetControlEnabled(this.Owner.addButton, this.EnableState);
-                Form1.ToggleState.SetControlEnabled(this.Owner.audioBrowseButton, this.EnableState);
+                Form1.ToggleState.SetControlEnabled(this.Owner.addFrameButton, this.EnableState);
+                Form1.ToggleState.SetControlEnabled(this.Owner.copyClipsButton, this.EnableState);
+                Form1.ToggleState.SetControlEnabled(this.Owner.removeFramesButton, this.EnableState);
+                Form1.ToggleState.SetControlEnabled(this.Owner.clearFramesButton, this.EnableState);
                 Form1.ToggleState.SetControlEnabled(this.Owner.audioFormatComboBox, this.EnableState);
             }
             

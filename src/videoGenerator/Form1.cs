@@ -28,35 +28,35 @@ namespace videoGenerator
             this.frameGrid = new System.Windows.Forms.DataGridView();
             this.framePanel = new System.Windows.Forms.Panel();
             this.audioFormatComboBox = new System.Windows.Forms.ComboBox();
-            this.audioBrowseButton = new System.Windows.Forms.Button();
-            this.addButton = new System.Windows.Forms.Button();
-            this.audioClearButton = new System.Windows.Forms.Button();
-            this.addButton2 = new System.Windows.Forms.Button();
+            this.clearFramesButton = new System.Windows.Forms.Button();
+            this.removeFramesButton = new System.Windows.Forms.Button();
+            this.copyClipsButton = new System.Windows.Forms.Button();
+            this.addFrameButton = new System.Windows.Forms.Button();
             this.secondsBox = new System.Windows.Forms.NumericUpDown();
-            this.heightUpDown = new System.Windows.Forms.NumericUpDown();
-            this.durationUpDown = new System.Windows.Forms.NumericUpDown();
+            this.minutesUpDown = new System.Windows.Forms.NumericUpDown();
+            this.hoursUpDown = new System.Windows.Forms.NumericUpDown();
             this.durationLabel = new System.Windows.Forms.Label();
             this.drawModeRadio = new System.Windows.Forms.RadioButton();
             this.jsonModeRadio = new System.Windows.Forms.RadioButton();
             this.sourceTabPage = new System.Windows.Forms.TabPage();
             this.jsonInput = new System.Windows.Forms.TextBox();
-            this.newToolButton = new System.Windows.Forms.ToolStripButton();
+            this.generateToolButton = new System.Windows.Forms.ToolStripButton();
             this.sourceGroupBox = new System.Windows.Forms.GroupBox();
             this.mainTabControl = new System.Windows.Forms.TabControl();
             this.audioTabPage = new System.Windows.Forms.TabPage();
             this.outputTabPage = new System.Windows.Forms.TabPage();
             this.firstRadio = new System.Windows.Forms.RadioButton();
-            this.openToolButton = new System.Windows.Forms.ToolStripButton();
-            this.playToolButton = new System.Windows.Forms.ToolStripButton();
+            this.pasteToolButton = new System.Windows.Forms.ToolStripButton();
+            this.browseToolButton = new System.Windows.Forms.ToolStripButton();
             this.outputGroupBox = new System.Windows.Forms.GroupBox();
-            this.inputBox = new System.Windows.Forms.TextBox();
+            this.logTextBox = new System.Windows.Forms.TextBox();
             this.mainToolStrip = new System.Windows.Forms.ToolStrip();
-            this.audioToolButton = new System.Windows.Forms.ToolStripButton();
-            this.browseButton = new System.Windows.Forms.Button();
+            this.clearToolButton = new System.Windows.Forms.ToolStripButton();
+            this.generateButton = new System.Windows.Forms.Button();
             this.audioPathTextBox = new System.Windows.Forms.TextBox();
             this.audioGroupBox = new System.Windows.Forms.GroupBox();
-            this.audioNameTextBox = new System.Windows.Forms.TextBox();
-            this.audioAddButton = new System.Windows.Forms.Button();
+            this.outputPathTextBox = new System.Windows.Forms.TextBox();
+            this.outputBrowseButton = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.clipGrid)).BeginInit();
             // Layout is suspended on every container that receives children below. The matching
             // ResumeLayout calls near the end must stay paired with these; a container left
@@ -65,8 +65,8 @@ namespace videoGenerator
             ((System.ComponentModel.ISupportInitialize)(this.frameGrid)).BeginInit();
             this.framePanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.secondsBox)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.heightUpDown)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.durationUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minutesUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.hoursUpDown)).BeginInit();
             this.sourceTabPage.SuspendLayout();
             this.sourceGroupBox.SuspendLayout();
             this.mainTabControl.SuspendLayout();
@@ -147,13 +147,13 @@ namespace videoGenerator
             // framePanel holds the whole top row of inputs and buttons. Controls added to the same
             // parent keep their Controls order, which sets their z-order where they overlap.
             this.framePanel.Controls.Add(this.audioFormatComboBox);
-            this.framePanel.Controls.Add(this.audioBrowseButton);
-            this.framePanel.Controls.Add(this.addButton);
-            this.framePanel.Controls.Add(this.audioClearButton);
-            this.framePanel.Controls.Add(this.addButton2);
+            this.framePanel.Controls.Add(this.clearFramesButton);
+            this.framePanel.Controls.Add(this.removeFramesButton);
+            this.framePanel.Controls.Add(this.copyClipsButton);
+            this.framePanel.Controls.Add(this.addFrameButton);
             this.framePanel.Controls.Add(this.secondsBox);
-            this.framePanel.Controls.Add(this.heightUpDown);
-            this.framePanel.Controls.Add(this.durationUpDown);
+            this.framePanel.Controls.Add(this.minutesUpDown);
+            this.framePanel.Controls.Add(this.hoursUpDown);
             this.framePanel.Controls.Add(this.clipLabel);
             this.framePanel.Controls.Add(this.titleLabel);
             this.framePanel.Controls.Add(this.durationLabel);
@@ -181,60 +181,60 @@ namespace videoGenerator
             // that point.
             this.audioFormatComboBox.SelectedIndexChanged += new System.EventHandler(this.CaptureSourceIndex);
             // 
-            // audioBrowseButton
+            // clearFramesButton
             // 
-            this.audioBrowseButton.FlatAppearance.BorderSize = 0;
-            this.audioBrowseButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.audioBrowseButton.Location = new System.Drawing.Point(468, 6);
-            this.audioBrowseButton.Name = (string)GetResourceString(202);
-            this.audioBrowseButton.Size = new System.Drawing.Size(37, 23);
-            this.audioBrowseButton.TabIndex = 3;
+            this.clearFramesButton.FlatAppearance.BorderSize = 0;
+            this.clearFramesButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.clearFramesButton.Location = new System.Drawing.Point(468, 6);
+            this.clearFramesButton.Name = GetResourceString(202);
+            this.clearFramesButton.Size = new System.Drawing.Size(37, 23);
+            this.clearFramesButton.TabIndex = 3;
             // The button's caption is the literal three-character text shown, not a resource
             // lookup like the other names here.
-            this.audioBrowseButton.Text = "\"/>";
-            this.audioBrowseButton.UseVisualStyleBackColor = true;
-            // The handler names below do not match the button names. audioBrowseButton calls
-            // ClearOutputItems, addButton calls RemoveSelectedItems, and so on, so look up
-            // behavior by the handler, not the field name.
-            this.audioBrowseButton.Click += new System.EventHandler(this.ClearOutputItems);
+            this.clearFramesButton.Text = "\"/>";
+            this.clearFramesButton.UseVisualStyleBackColor = true;
+            // The captions below do not tell what the buttons do: removeFramesButton's "Verify"
+            // calls RemoveSelectedItems, copyClipsButton's "Generate" calls CopyItemsToOutput, and
+            // so on, so look up behavior by the handler, not the caption.
+            this.clearFramesButton.Click += new System.EventHandler(this.ClearOutputItems);
             // 
-            // addButton
+            // removeFramesButton
             // 
-            this.addButton.FlatAppearance.BorderSize = 0;
-            this.addButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.addButton.Location = new System.Drawing.Point(417, 7);
-            this.addButton.Name = (string)GetResourceString(232);
-            this.addButton.Size = new System.Drawing.Size(37, 23);
+            this.removeFramesButton.FlatAppearance.BorderSize = 0;
+            this.removeFramesButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.removeFramesButton.Location = new System.Drawing.Point(417, 7);
+            this.removeFramesButton.Name = GetResourceString(232);
+            this.removeFramesButton.Size = new System.Drawing.Size(37, 23);
             // Several buttons in this row share TabIndex 3. Among equal values, tab order falls
             // back to their order in the parent's Controls collection.
-            this.addButton.TabIndex = 3;
-            this.addButton.Text = "Verify";
-            this.addButton.UseVisualStyleBackColor = true;
-            this.addButton.Click += new System.EventHandler(this.RemoveSelectedItems);
+            this.removeFramesButton.TabIndex = 3;
+            this.removeFramesButton.Text = "Verify";
+            this.removeFramesButton.UseVisualStyleBackColor = true;
+            this.removeFramesButton.Click += new System.EventHandler(this.RemoveSelectedItems);
             // 
-            // audioClearButton
+            // copyClipsButton
             // 
-            this.audioClearButton.FlatAppearance.BorderSize = 0;
-            this.audioClearButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.audioClearButton.Location = new System.Drawing.Point(345, 8);
-            this.audioClearButton.Name = (string)GetResourceString(258);
-            this.audioClearButton.Size = new System.Drawing.Size(64, 23);
-            this.audioClearButton.TabIndex = 3;
-            this.audioClearButton.Text = "Generate";
-            this.audioClearButton.UseVisualStyleBackColor = true;
-            this.audioClearButton.Click += new System.EventHandler(this.CopyItemsToOutput);
+            this.copyClipsButton.FlatAppearance.BorderSize = 0;
+            this.copyClipsButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.copyClipsButton.Location = new System.Drawing.Point(345, 8);
+            this.copyClipsButton.Name = GetResourceString(258);
+            this.copyClipsButton.Size = new System.Drawing.Size(64, 23);
+            this.copyClipsButton.TabIndex = 3;
+            this.copyClipsButton.Text = "Generate";
+            this.copyClipsButton.UseVisualStyleBackColor = true;
+            this.copyClipsButton.Click += new System.EventHandler(this.CopyItemsToOutput);
             // 
-            // addButton2
+            // addFrameButton
             // 
-            this.addButton2.FlatAppearance.BorderSize = 0;
-            this.addButton2.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.addButton2.Location = new System.Drawing.Point(296, 8);
-            this.addButton2.Name = (string)GetResourceString(296);
-            this.addButton2.Size = new System.Drawing.Size(46, 23);
-            this.addButton2.TabIndex = 3;
-            this.addButton2.Text = "Load";
-            this.addButton2.UseVisualStyleBackColor = true;
-            this.addButton2.Click += new System.EventHandler(this.AddDurationItem);
+            this.addFrameButton.FlatAppearance.BorderSize = 0;
+            this.addFrameButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.addFrameButton.Location = new System.Drawing.Point(296, 8);
+            this.addFrameButton.Name = GetResourceString(296);
+            this.addFrameButton.Size = new System.Drawing.Size(46, 23);
+            this.addFrameButton.TabIndex = 3;
+            this.addFrameButton.Text = "Load";
+            this.addFrameButton.UseVisualStyleBackColor = true;
+            this.addFrameButton.Click += new System.EventHandler(this.AddDurationItem);
             // 
             // secondsBox
             // 
@@ -250,25 +250,25 @@ namespace videoGenerator
             this.secondsBox.Size = new System.Drawing.Size(52, 22);
             this.secondsBox.TabIndex = 2;
             // 
-            // heightUpDown
+            // minutesUpDown
             // 
-            this.heightUpDown.Location = new System.Drawing.Point(139, 9);
+            this.minutesUpDown.Location = new System.Drawing.Point(139, 9);
             // Same range as secondsBox: 0 to 60 in whole steps.
-            this.heightUpDown.Maximum = new decimal(new int[] {
+            this.minutesUpDown.Maximum = new decimal(new int[] {
             60,
             0,
             0,
             0});
-            this.heightUpDown.Name = (string)GetResourceString(346);
-            this.heightUpDown.Size = new System.Drawing.Size(52, 22);
-            this.heightUpDown.TabIndex = 2;
+            this.minutesUpDown.Name = GetResourceString(346);
+            this.minutesUpDown.Size = new System.Drawing.Size(52, 22);
+            this.minutesUpDown.TabIndex = 2;
             // 
-            // durationUpDown
+            // hoursUpDown
             // 
-            this.durationUpDown.Location = new System.Drawing.Point(40, 9);
-            this.durationUpDown.Name = (string)GetResourceString(370);
-            this.durationUpDown.Size = new System.Drawing.Size(52, 22);
-            this.durationUpDown.TabIndex = 2;
+            this.hoursUpDown.Location = new System.Drawing.Point(40, 9);
+            this.hoursUpDown.Name = GetResourceString(370);
+            this.hoursUpDown.Size = new System.Drawing.Size(52, 22);
+            this.hoursUpDown.TabIndex = 2;
             // 
             // durationLabel
             // 
@@ -329,18 +329,18 @@ namespace videoGenerator
             this.jsonInput.Size = new System.Drawing.Size(869, 173);
             this.jsonInput.TabIndex = 0;
             // 
-            // newToolButton
+            // generateToolButton
             // 
-            this.newToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.newToolButton.Image = ((System.Drawing.Image)(resources.GetObject((string)GetResourceString(534))));
-            this.newToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.newToolButton.Name = (string)GetResourceString(586);
-            this.newToolButton.Size = new System.Drawing.Size(120, 22);
-            this.newToolButton.Text = "Delete Selected";
+            this.generateToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.generateToolButton.Image = ((System.Drawing.Image)(resources.GetObject(GetResourceString(534))));
+            this.generateToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.generateToolButton.Name = GetResourceString(586);
+            this.generateToolButton.Size = new System.Drawing.Size(120, 22);
+            this.generateToolButton.Text = "Delete Selected";
             // The text "Delete Selected" is wired to GenerateClick. The caption and handler
             // differ, and the same mismatch holds for the other toolbar buttons, so check the
             // handler before changing either.
-            this.newToolButton.Click += new System.EventHandler(this.GenerateClick);
+            this.generateToolButton.Click += new System.EventHandler(this.GenerateClick);
             // 
             // sourceGroupBox
             // 
@@ -418,34 +418,34 @@ namespace videoGenerator
             this.firstRadio.UseVisualStyleBackColor = true;
             this.firstRadio.CheckedChanged += new System.EventHandler(this.ShowFirstTab);
             // 
-            // openToolButton
+            // pasteToolButton
             // 
-            this.openToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.openToolButton.Image = ((System.Drawing.Image)(resources.GetObject((string)GetResourceString(790))));
-            this.openToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.openToolButton.Name = (string)GetResourceString(840);
-            this.openToolButton.Size = new System.Drawing.Size(120, 22);
-            this.openToolButton.Text = (string)GetResourceString(878);
-            // openToolButton's visible text comes from resources, while its siblings use literal
+            this.pasteToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.pasteToolButton.Image = ((System.Drawing.Image)(resources.GetObject(GetResourceString(790))));
+            this.pasteToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.pasteToolButton.Name = GetResourceString(840);
+            this.pasteToolButton.Size = new System.Drawing.Size(120, 22);
+            this.pasteToolButton.Text = GetResourceString(878);
+            // pasteToolButton's visible text comes from resources, while its siblings use literal
             // captions.
-            this.openToolButton.Click += new System.EventHandler(this.OnImportClick);
+            this.pasteToolButton.Click += new System.EventHandler(this.OnImportClick);
             // 
-            // playToolButton
+            // browseToolButton
             // 
-            this.playToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.playToolButton.Image = ((System.Drawing.Image)(resources.GetObject((string)GetResourceString(900))));
-            this.playToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.playToolButton.Name = (string)GetResourceString(956);
-            this.playToolButton.Size = new System.Drawing.Size(84, 22);
-            this.playToolButton.Text = "Insert Before";
-            this.playToolButton.Click += new System.EventHandler(this.OnBrowseClick);
+            this.browseToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.browseToolButton.Image = ((System.Drawing.Image)(resources.GetObject(GetResourceString(900))));
+            this.browseToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.browseToolButton.Name = GetResourceString(956);
+            this.browseToolButton.Size = new System.Drawing.Size(84, 22);
+            this.browseToolButton.Text = "Insert Before";
+            this.browseToolButton.Click += new System.EventHandler(this.OnBrowseClick);
             // 
             // outputGroupBox
             // 
             this.outputGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.outputGroupBox.Controls.Add(this.inputBox);
+            this.outputGroupBox.Controls.Add(this.logTextBox);
             this.outputGroupBox.Location = new System.Drawing.Point(1, 577);
             this.outputGroupBox.Name = (string)GetResourceString(1016);
             this.outputGroupBox.Size = new System.Drawing.Size(904, 108);
@@ -453,18 +453,18 @@ namespace videoGenerator
             this.outputGroupBox.TabStop = false;
             this.outputGroupBox.Text = "Static Text";
             // 
-            // inputBox
+            // logTextBox
             // 
-            this.inputBox.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.inputBox.Location = new System.Drawing.Point(3, 18);
-            this.inputBox.Multiline = true;
-            this.inputBox.Name = (string)GetResourceString(1046);
-            this.inputBox.ScrollBars = System.Windows.Forms.ScrollBars.Both;
-            this.inputBox.Size = new System.Drawing.Size(898, 87);
-            this.inputBox.TabIndex = 0;
-            // KeyDown on inputBox goes to HandleKeyDown. A multiline TextBox still receives Enter
+            this.logTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.logTextBox.Location = new System.Drawing.Point(3, 18);
+            this.logTextBox.Multiline = true;
+            this.logTextBox.Name = GetResourceString(1046);
+            this.logTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.logTextBox.Size = new System.Drawing.Size(898, 87);
+            this.logTextBox.TabIndex = 0;
+            // KeyDown on logTextBox goes to HandleKeyDown. A multiline TextBox still receives Enter
             // and Tab only as WinForms allows, unless AcceptsReturn or AcceptsTab are set.
-            this.inputBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HandleKeyDown);
+            this.logTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HandleKeyDown);
             // 
             // mainToolStrip
             // 
@@ -472,10 +472,10 @@ namespace videoGenerator
             // Items appear left to right in this array's order: play, open, new, audio. This
             // differs from the order the fields are created.
             this.mainToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.playToolButton,
-            this.openToolButton,
-            this.newToolButton,
-            this.audioToolButton});
+            this.browseToolButton,
+            this.pasteToolButton,
+            this.generateToolButton,
+            this.clearToolButton});
             this.mainToolStrip.Location = new System.Drawing.Point(9, 74);
             // The name and text are literal here, unlike the resource lookups used for the other
             // controls.
@@ -484,26 +484,26 @@ namespace videoGenerator
             this.mainToolStrip.TabIndex = 9;
             this.mainToolStrip.Text = "toolStrip1";
             // 
-            // audioToolButton
+            // clearToolButton
             // 
-            this.audioToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.audioToolButton.Image = ((System.Drawing.Image)(resources.GetObject((string)GetResourceString(1088))));
-            this.audioToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.audioToolButton.Name = (string)GetResourceString(1138);
-            this.audioToolButton.Size = new System.Drawing.Size(84, 22);
-            this.audioToolButton.Text = "Append";
-            this.audioToolButton.Click += new System.EventHandler(this.ClearItems);
+            this.clearToolButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.clearToolButton.Image = ((System.Drawing.Image)(resources.GetObject(GetResourceString(1088))));
+            this.clearToolButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.clearToolButton.Name = GetResourceString(1138);
+            this.clearToolButton.Size = new System.Drawing.Size(84, 22);
+            this.clearToolButton.Text = "Append";
+            this.clearToolButton.Click += new System.EventHandler(this.ClearItems);
             // 
-            // browseButton
+            // generateButton
             // 
-            this.browseButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.browseButton.Location = new System.Drawing.Point(783, 12);
-            this.browseButton.Name = (string)GetResourceString(1192);
-            this.browseButton.Size = new System.Drawing.Size(112, 23);
-            this.browseButton.TabIndex = 7;
-            this.browseButton.Text = "Open";
-            this.browseButton.UseVisualStyleBackColor = true;
-            this.browseButton.Click += new System.EventHandler(this.BeginGeneration);
+            this.generateButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.generateButton.Location = new System.Drawing.Point(783, 12);
+            this.generateButton.Name = GetResourceString(1192);
+            this.generateButton.Size = new System.Drawing.Size(112, 23);
+            this.generateButton.TabIndex = 7;
+            this.generateButton.Text = "Open";
+            this.generateButton.UseVisualStyleBackColor = true;
+            this.generateButton.Click += new System.EventHandler(this.BeginGeneration);
             // 
             // audioPathTextBox
             // 
@@ -520,7 +520,7 @@ namespace videoGenerator
             this.audioGroupBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.audioGroupBox.Controls.Add(this.audioPathTextBox);
-            this.audioGroupBox.Controls.Add(this.browseButton);
+            this.audioGroupBox.Controls.Add(this.generateButton);
             this.audioGroupBox.Location = new System.Drawing.Point(4, 29);
             this.audioGroupBox.Name = (string)GetResourceString(1248);
             this.audioGroupBox.Size = new System.Drawing.Size(903, 41);
@@ -528,27 +528,27 @@ namespace videoGenerator
             this.audioGroupBox.TabStop = false;
             this.audioGroupBox.Text = (string)GetResourceString(1270);
             // 
-            // audioNameTextBox
+            // outputPathTextBox
             // 
-            this.audioNameTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.outputPathTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.audioNameTextBox.Location = new System.Drawing.Point(7, 5);
-            this.audioNameTextBox.Name = (string)GetResourceString(1304);
+            this.outputPathTextBox.Location = new System.Drawing.Point(7, 5);
+            this.outputPathTextBox.Name = GetResourceString(1304);
             // Read-only, so this box is only filled from code and is not edited directly.
-            this.audioNameTextBox.ReadOnly = true;
-            this.audioNameTextBox.Size = new System.Drawing.Size(777, 22);
-            this.audioNameTextBox.TabIndex = 16;
+            this.outputPathTextBox.ReadOnly = true;
+            this.outputPathTextBox.Size = new System.Drawing.Size(777, 22);
+            this.outputPathTextBox.TabIndex = 16;
             // 
-            // audioAddButton
+            // outputBrowseButton
             // 
-            this.audioAddButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.audioAddButton.Location = new System.Drawing.Point(787, 4);
-            this.audioAddButton.Name = (string)GetResourceString(1332);
-            this.audioAddButton.Size = new System.Drawing.Size(113, 23);
-            this.audioAddButton.TabIndex = 15;
-            this.audioAddButton.Text = "Go to Result";
-            this.audioAddButton.UseVisualStyleBackColor = true;
-            this.audioAddButton.Click += new System.EventHandler(this.BrowseOutputPath);
+            this.outputBrowseButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.outputBrowseButton.Location = new System.Drawing.Point(787, 4);
+            this.outputBrowseButton.Name = GetResourceString(1332);
+            this.outputBrowseButton.Size = new System.Drawing.Size(113, 23);
+            this.outputBrowseButton.TabIndex = 15;
+            this.outputBrowseButton.Text = "Go to Result";
+            this.outputBrowseButton.UseVisualStyleBackColor = true;
+            this.outputBrowseButton.Click += new System.EventHandler(this.BrowseOutputPath);
             // 
             // Form1
             // 
@@ -558,8 +558,8 @@ namespace videoGenerator
             this.ClientSize = new System.Drawing.Size(909, 690);
             // Form-level controls are added in this order. Later additions go to the back of the
             // z-order where they overlap.
-            this.Controls.Add(this.audioNameTextBox);
-            this.Controls.Add(this.audioAddButton);
+            this.Controls.Add(this.outputPathTextBox);
+            this.Controls.Add(this.outputBrowseButton);
             this.Controls.Add(this.audioGroupBox);
             this.Controls.Add(this.clipGrid);
             this.Controls.Add(this.sourceGroupBox);
@@ -579,8 +579,8 @@ namespace videoGenerator
             this.framePanel.ResumeLayout(false);
             this.framePanel.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.secondsBox)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.heightUpDown)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.durationUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minutesUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.hoursUpDown)).EndInit();
             this.sourceTabPage.ResumeLayout(false);
             this.sourceGroupBox.ResumeLayout(false);
             this.sourceGroupBox.PerformLayout();
