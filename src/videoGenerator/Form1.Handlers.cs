@@ -10,19 +10,19 @@ using Segments;
 
 namespace videoGenerator {
     public partial class Form1 : Form {
-        private void AppendLog(string e) {
+        private void AppendLog(string line) {
             // marshal to the UI thread when needed
             if (logTextBox.InvokeRequired) {
-                Action o = delegate {
-                    AppendLog(e);
+                Action append = delegate {
+                    AppendLog(line);
                 };
-                logTextBox.Invoke(o);
+                logTextBox.Invoke(append);
                 return;
             }
-            logTextBox.AppendText(e + GetResourceString(1816));
+            logTextBox.AppendText(line + GetResourceString(1816));
         }
 
-        private void AddDurationItem(object e, EventArgs o) {
+        private void AddDurationItem(object sender, EventArgs e) {
             VideoItem item = new VideoItem();
             // Id is 1-based and follows the list length. It is not renumbered when items are
             // removed, so gaps or duplicates can appear.
@@ -34,10 +34,10 @@ namespace videoGenerator {
         }
 
         /// <summary>
-        /// Sets e's thumbnail on every path: the loaded frame scaled to frameWidth x frameHeight, or a
-        /// blank bitmap of that size when loading fails. o counts retries and starts at 0.
+        /// Sets item's thumbnail on every path: the loaded frame scaled to frameWidth x frameHeight, or
+        /// a blank bitmap of that size when loading fails. attempt counts retries and starts at 0.
         /// </summary>
-        private void LoadFrameImage(VideoItem e, int o = 0) {
+        private void LoadFrameImage(VideoItem item, int attempt = 0) {
             Bitmap bitmap = null;
             Image image = null;
             HttpContext context = new HttpContext();
@@ -48,18 +48,18 @@ namespace videoGenerator {
                         // Relies on clips being ordered by start time. An item before every clip
                         // keeps its own Url and download task, and one past the last clip takes
                         // the last clip's source.
-                        if (clips[i].Index > e.Index) {
+                        if (clips[i].Index > item.Index) {
                             break;
                         }
-                        e.Url = clips[i].Url;
-                        e.SetDownloadTask(clips[i].GetDownloadTask());
+                        item.Url = clips[i].Url;
+                        item.SetDownloadTask(clips[i].GetDownloadTask());
                     }
-                    // A download task of 0 (DownloadTask.None) reads a local file. Any other value downloads e.Url.
-                    if (e.GetDownloadTask() == 0) {
-                        image = Image.FromFile(e.Url);
+                    // A download task of 0 (DownloadTask.None) reads a local file. Any other value downloads item.Url.
+                    if (item.GetDownloadTask() == 0) {
+                        image = Image.FromFile(item.Url);
                         bitmap = new Bitmap(image, frameWidth, frameHeight);
                     } else {
-                        HttpHelper.Execute(context, (string)GetResourceString(2808), e.Url, null, null);
+                        HttpHelper.Execute(context, GetResourceString(2808), item.Url, null, null);
                         Stream stream = context.Response.GetResponseStream();
                         image = Image.FromStream(stream);
                         bitmap = new Bitmap(image, frameWidth, frameHeight);
@@ -74,14 +74,14 @@ namespace videoGenerator {
                     drawImage.Activate();
                 } catch {
                     // retry a few times
-                    if (o < 5) {
+                    if (attempt < 5) {
                         // The image and context are released before recursing. The finally block
                         // below releases them again; HttpHelper.Clear tolerates a second call.
                         if (image != null) {
                             image.Dispose();
                         }
                         HttpHelper.Clear(context);
-                        LoadFrameImage(e, o + 1);
+                        LoadFrameImage(item, attempt + 1);
                     }
                 }
             } finally {
@@ -89,17 +89,17 @@ namespace videoGenerator {
                     image.Dispose();
                 }
                 HttpHelper.Clear(context);
-                // A failed attempt leaves bitmap null. One that retried leaves e's thumbnail to its
+                // A failed attempt leaves bitmap null. One that retried leaves item's thumbnail to its
                 // retry; only the last attempt sets a blank one.
                 if (bitmap != null) {
-                    e.SetThumbnail(bitmap);
-                } else if (o >= 5) {
-                    e.SetThumbnail(new Bitmap(frameWidth, frameHeight));
+                    item.SetThumbnail(bitmap);
+                } else if (attempt >= 5) {
+                    item.SetThumbnail(new Bitmap(frameWidth, frameHeight));
                 }
             }
         }
 
-        private void RemoveSelectedItems(object e, EventArgs o) {
+        private void RemoveSelectedItems(object sender, EventArgs e) {
             if (frameGrid.SelectedRows.Count <= 0) {
                 return;
             }
@@ -111,11 +111,11 @@ namespace videoGenerator {
             }
         }
 
-        private void ClearOutputItems(object e, EventArgs o) {
+        private void ClearOutputItems(object sender, EventArgs e) {
             outputItems.Clear();
         }
 
-        private void CopyItemsToOutput(object e, EventArgs o) {
+        private void CopyItemsToOutput(object sender, EventArgs e) {
             foreach (VideoItem clip in clips) {
                 VideoItem item = new VideoItem();
                 // The download task is not copied, so each copy keeps the default from VideoItem. Id
@@ -127,7 +127,7 @@ namespace videoGenerator {
             }
         }
 
-        private void ShowFirstTab(object e, EventArgs o) {
+        private void ShowFirstTab(object sender, EventArgs e) {
             // CheckedChanged comes for the radio being unchecked too; only the checked one picks
             // its tab, or the two would switch tabs back and forth through SyncRadioChecks.
             if (firstRadio.Checked) {
@@ -135,13 +135,13 @@ namespace videoGenerator {
             }
         }
 
-        private void ShowSecondTab(object e, EventArgs o) {
+        private void ShowSecondTab(object sender, EventArgs e) {
             if (jsonModeRadio.Checked) {
                 mainTabControl.SelectedIndex = 1;
             }
         }
 
-        private void ShowThirdTab(object e, EventArgs o) {
+        private void ShowThirdTab(object sender, EventArgs e) {
             if (drawModeRadio.Checked) {
                 mainTabControl.SelectedIndex = 2;
             }
@@ -151,7 +151,7 @@ namespace videoGenerator {
         /// Keeps the radio buttons in step with the tab that is shown: tab 0, 1 and 2 map to
         /// firstRadio, jsonModeRadio and drawModeRadio.
         /// </summary>
-        private void SyncRadioChecks(object e, EventArgs o) {
+        private void SyncRadioChecks(object sender, EventArgs e) {
             switch (mainTabControl.SelectedIndex) {
                 case 0:
                     firstRadio.Checked = true;
@@ -165,7 +165,7 @@ namespace videoGenerator {
             }
         }
 
-        private void BrowseOutputPath(object e, EventArgs o) {
+        private void BrowseOutputPath(object sender, EventArgs e) {
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Filter = (string)GetResourceString(2966);
             if (dialog.ShowDialog() != DialogResult.OK) {
@@ -177,11 +177,11 @@ namespace videoGenerator {
             outputName = outputPathTextBox.Text;
         }
 
-        private void CaptureSourceIndex(object e, EventArgs o) {
+        private void CaptureSourceIndex(object sender, EventArgs e) {
             currentFrame = audioFormatComboBox.SelectedIndex;
         }
 
-        private void HandleCellClick(object e, DataGridViewCellEventArgs o) {
+        private void HandleCellClick(object sender, DataGridViewCellEventArgs e) {
             // currentFrame holds the combo box index stored by CaptureSourceIndex. When it is 1,
             // previews are refused with a message.
             if (currentFrame == 1) {
@@ -189,7 +189,7 @@ namespace videoGenerator {
                 return;
             }
             // Only a click in the third column (index 2) opens a frame preview.
-            if (o.ColumnIndex != 2) {
+            if (e.ColumnIndex != 2) {
                 return;
             }
             DataGridViewRow row = frameGrid.CurrentRow;
@@ -204,7 +204,7 @@ namespace videoGenerator {
             }
         }
 
-        private void BuildSummaryText(object e, EventArgs o) {
+        private void BuildSummaryText(object sender, EventArgs e) {
             StringBuilder builder = new StringBuilder();
             builder.AppendFormat((string)GetResourceString(1880), workingFolder);
             foreach (KeyValuePair<string, int> pair in indexByName) {
@@ -221,40 +221,40 @@ namespace videoGenerator {
             MessageBox.Show(builder.ToString());
         }
 
-        private void SetControlsEnabled(bool e) {
+        private void SetControlsEnabled(bool enabled) {
             // marshal to the UI thread when needed
             if (InvokeRequired) {
-                Action o = delegate {
-                    SetControlsEnabled(e);
+                Action update = delegate {
+                    SetControlsEnabled(enabled);
                 };
-                Invoke(o);
+                Invoke(update);
                 return;
             }
-            outputBrowseButton.Enabled = e;
-            generateButton.Enabled = e;
-            browseToolButton.Enabled = e;
-            pasteToolButton.Enabled = e;
-            generateToolButton.Enabled = e;
-            clearToolButton.Enabled = e;
-            firstRadio.Enabled = e;
-            jsonModeRadio.Enabled = e;
-            drawModeRadio.Enabled = e;
-            mainTabControl.Enabled = e;
-            addFrameButton.Enabled = e;
-            copyClipsButton.Enabled = e;
-            removeFramesButton.Enabled = e;
-            clearFramesButton.Enabled = e;
-            audioFormatComboBox.Enabled = e;
+            outputBrowseButton.Enabled = enabled;
+            generateButton.Enabled = enabled;
+            browseToolButton.Enabled = enabled;
+            pasteToolButton.Enabled = enabled;
+            generateToolButton.Enabled = enabled;
+            clearToolButton.Enabled = enabled;
+            firstRadio.Enabled = enabled;
+            jsonModeRadio.Enabled = enabled;
+            drawModeRadio.Enabled = enabled;
+            mainTabControl.Enabled = enabled;
+            addFrameButton.Enabled = enabled;
+            copyClipsButton.Enabled = enabled;
+            removeFramesButton.Enabled = enabled;
+            clearFramesButton.Enabled = enabled;
+            audioFormatComboBox.Enabled = enabled;
         }
 
-        private void HandleKeyDown(object e, KeyEventArgs o) {
+        private void HandleKeyDown(object sender, KeyEventArgs e) {
             // Ctrl+A selects all text
-            if (o.Control && o.KeyCode == Keys.A) {
+            if (e.Control && e.KeyCode == Keys.A) {
                 logTextBox.SelectAll();
             }
         }
 
-        private void SaveOutputPath(object e, EventArgs o) {
+        private void SaveOutputPath(object sender, EventArgs e) {
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Filter = (string)GetResourceString(2966);
             if (dialog.ShowDialog() != DialogResult.OK) {
@@ -266,7 +266,7 @@ namespace videoGenerator {
             outputName = outputPathTextBox.Text;
         }
 
-        private void ShowAbout(object e, EventArgs o) {
+        private void ShowAbout(object sender, EventArgs e) {
             Process.Start((string)GetResourceString(3042));
         }
 
