@@ -27,7 +27,7 @@ namespace Downloads
         int counter = 0;
         int ThreadCount = 5;
         object _lock = new object();
-        Action<VideoTask, string, string> backprogressaction;
+        Action<VideoTask, string, string> progressCallback;
         VideoTask _download;
         int download_count = 0;
         int download_size = 0;
@@ -53,16 +53,16 @@ namespace Downloads
 
         /// <summary>
         /// Fetches the playlist, downloads and joins its segments, then reports the outcome through
-        /// cb. cbpretry is called on failure and cbcompleting after a successful join. ThreadCount2
+        /// cb. cbpretry is called on failure and cbcompleting after a successful join. threadCount
         /// must be at least 1, because it becomes the divisor for splitting the work.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public SegmentDownloader(VideoTask result, string folder, Action<VideoTask, string, string> cb, int ThreadCount2 = 1, Action cbcompleting = null, Action cbpretry = null)
+        public SegmentDownloader(VideoTask result, string folder, Action<VideoTask, string, string> cb, int threadCount = 1, Action cbcompleting = null, Action cbpretry = null)
         {
             _download = result;
-            backprogressaction = cb;
+            progressCallback = cb;
             _folder = folder;
-            ThreadCount = ThreadCount2;
+            ThreadCount = threadCount;
             isfile = !string.IsNullOrEmpty(result.GetTargetPath()) && string.IsNullOrEmpty(result.GetSourcePath());
 
             try
@@ -100,14 +100,14 @@ namespace Downloads
                     int worknum = ccount / ThreadCount;
                     for (int i = 0; i < ThreadCount; i++)
                     {
-                        int worksatrt = i * worknum;
+                        int workstart = i * worknum;
                         int workend = (i + 1) * worknum - 1;
                         if (i == ThreadCount - 1)
                         {
                             workend = ccount - 1;
                         }
 
-                        BeginDownload(i, worksatrt, workend);
+                        BeginDownload(i, workstart, workend);
                     }
                     BeginProgress();
 
@@ -199,8 +199,8 @@ namespace Downloads
                         // The total duration is the floored sum of the segment times, for example
                         // 10.5 + 10.5 + 3.2 = 24.2, which gives 24. It is passed to the runner
                         // along with the task and cb.
-                        long totle = Convert.ToInt64(Math.Floor(fragments.Sum(entity => entity.Time)));
-                        var service = new FfmpegRunner(new VideoTask[] { result }, cb, totle);
+                        long totalSeconds = Convert.ToInt64(Math.Floor(fragments.Sum(entity => entity.Time)));
+                        var service = new FfmpegRunner(new VideoTask[] { result }, cb, totalSeconds);
                         service.Run(cmd);
 
                         // Segment files and list files are removed only after the converter has
@@ -592,11 +592,11 @@ namespace Downloads
                 percent = 100d;
             }
 
-            if (backprogressaction != null)
+            if (progressCallback != null)
             {
-                backprogressaction(_download, LookupString(3888), speed + LookupString(3902));
+                progressCallback(_download, LookupString(3888), speed + LookupString(3902));
                 //当前数据
-                backprogressaction(_download, LookupString(3170), percent + LookupString(3914));
+                progressCallback(_download, LookupString(3170), percent + LookupString(3914));
             }
 
             // Remembers the current total so the next tick measures only new bytes.

@@ -12,7 +12,7 @@ namespace Transcoding
     {
         private long TotalTime;
         private long RunTime;
-        private VideoTask[] arraya;
+        private VideoTask[] tasks;
         private Action<VideoTask, String, String> action;
 
         /// <summary>
@@ -24,7 +24,7 @@ namespace Transcoding
             this.action = action;
             this.TotalTime = totalTime;
             this.RunTime = 0;
-            this.arraya = array;
+            this.tasks = array;
         }
 
         public void Run(string cmd)
@@ -47,7 +47,7 @@ namespace Transcoding
             p.Close();
             p.Dispose();
             // Sends 100% once the process has ended, whatever its exit code.
-            changeStatus(100);
+            ChangeStatus(100);
         }
 
         /// <summary>
@@ -81,7 +81,6 @@ namespace Transcoding
                     int hours = Convert.ToInt32((matchDuration.Groups[1].Value).Trim());
                     int minutes = Convert.ToInt32((matchDuration.Groups[2].Value).Trim());
                     int second = Convert.ToInt32((matchDuration.Groups[3].Value).Trim());
-                    int mi = Convert.ToInt32((matchDuration.Groups[4].Value).Trim());
                     TotalTime = hours * 3600 + minutes * 60 + second;
                 }
                 else if (Regex.IsMatch(e.Data, secondDuration))
@@ -90,13 +89,12 @@ namespace Transcoding
                     int hours = Convert.ToInt32((matchTime.Groups[1].Value).Trim());
                     int minutes = Convert.ToInt32((matchTime.Groups[2].Value).Trim());
                     int second = Convert.ToInt32((matchTime.Groups[3].Value).Trim());
-                    int mi = Convert.ToInt32((matchTime.Groups[4].Value).Trim());
                     RunTime = hours * 3600 + minutes * 60 + second;
 
                     // Elapsed seconds over total seconds as a percentage, e.g. 30 of 120 gives 25;
                     // the result is capped at 100 before it is reported.
-                    double dd = Math.Round((RunTime * 1.0 / TotalTime) * 100, 2);
-                    changeStatus(dd < 100 ? dd : 100);
+                    double percent = Math.Round((RunTime * 1.0 / TotalTime) * 100, 2);
+                    ChangeStatus(percent < 100 ? percent : 100);
                 }
             }
         }
@@ -104,13 +102,13 @@ namespace Transcoding
         /// <summary>
         /// Does nothing when no callback was given; every task receives the same value.
         /// </summary>
-        private  void changeStatus(double text )
+        private void ChangeStatus(double percent)
         {
-            for (int i = 0; i < arraya.Length; i++)
+            for (int i = 0; i < tasks.Length; i++)
             {
                 if (action != null)
                 {
-                    action(arraya[i], "正在下载",text+"%");
+                    action(tasks[i], "正在下载",percent+"%");
                 }
             }
         }

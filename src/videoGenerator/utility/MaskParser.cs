@@ -16,31 +16,30 @@ namespace videoGenerator.utility
             M3u8 m3u = new M3u8();
             try
             {
-                string[] strArray = maskFormatString.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-                string str = "";
-                for (int i = 0; i < strArray.Length; i++)
+                string[] lines = maskFormatString.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                string line = "";
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    str = strArray[i];
+                    line = lines[i];
                     Fragment item = new Fragment();
                     // Fields are URL, duration, range, then an optional key URI and base64 initial
                     // vector. Empty fields are dropped, so positions shift if one is blank.
-                    string[] strArray2 = str.Split(new char[] { '\x1644' }, StringSplitOptions.RemoveEmptyEntries);
-                    item.URL = strArray2[0];
-                    item.Time = Convert.ToDouble(strArray2[1]);
-                    item.Range = strArray2[2];
+                    string[] fields = line.Split(new char[] { '\x1644' }, StringSplitOptions.RemoveEmptyEntries);
+                    item.URL = fields[0];
+                    item.Time = Convert.ToDouble(fields[1]);
+                    item.Range = fields[2];
                     // The key and IV are read only when both are present; otherwise they stay
                     // unset.
-                    if (strArray2.Length >= 5)
+                    if (fields.Length >= 5)
                     {
-                        item.KeyURI = strArray2[3];
-                        item.IV = Convert.FromBase64String(strArray2[4]);
+                        item.KeyURI = fields[3];
+                        item.IV = Convert.FromBase64String(fields[4]);
                     }
                     // Index equals the fragment's position in the list, starting at 0.
                     item.Index = fragments.Count;
                     // A random 32-character hex name keeps file names unique even when URLs
                     // repeat.
-                    string str2 = Guid.NewGuid().ToString("N");
-                    item.Name = str2;
+                    item.Name = Guid.NewGuid().ToString("N");
                     fragments.Add(item);
                 }
             }
@@ -56,12 +55,12 @@ namespace videoGenerator.utility
         /// Turns hex pairs into a 16-byte buffer, e.g. "0aff" gives 0x0A, 0xFF and then fourteen
         /// zero bytes. An odd trailing character is ignored.
         /// </summary>
-        private static byte[] ShardParse(string a)
+        private static byte[] ParseHexKey(string hex)
         {
             byte[] buffer = new byte[0x10];
-            for (int i = 0; i < (a.Length / 2); i++)
+            for (int i = 0; i < (hex.Length / 2); i++)
             {
-                buffer[i] = Convert.ToByte(a.Substring(i * 2, 2), 0x10);
+                buffer[i] = Convert.ToByte(hex.Substring(i * 2, 2), 0x10);
             }
             return buffer;
         }
