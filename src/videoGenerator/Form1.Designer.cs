@@ -28,12 +28,12 @@ namespace videoGenerator
         private Label durationLabel;
         private RadioButton drawModeRadio;
         private RadioButton jsonModeRadio;
-        private TabPage sourceTabPage;
+        private TabPage drawTabPage;
         private TextBox jsonInput;
         private ToolStripButton generateToolButton;
         private GroupBox sourceGroupBox;
         private TabControl mainTabControl;
-        private TabPage outputTabPage;
+        private TabPage jsonTabPage;
         private RadioButton firstRadio;
         private ToolStripButton pasteToolButton;
         private ToolStripButton browseToolButton;
@@ -44,7 +44,7 @@ namespace videoGenerator
         private TextBox audioPathTextBox;
         private Button clearFramesButton;
         private Button copyClipsButton;
-        private TabPage audioTabPage;
+        private TabPage clipsTabPage;
         private GroupBox audioGroupBox;
         private TextBox outputPathTextBox;
         private Button outputBrowseButton;

@@ -38,13 +38,13 @@ namespace videoGenerator
             this.durationLabel = new System.Windows.Forms.Label();
             this.drawModeRadio = new System.Windows.Forms.RadioButton();
             this.jsonModeRadio = new System.Windows.Forms.RadioButton();
-            this.sourceTabPage = new System.Windows.Forms.TabPage();
+            this.drawTabPage = new System.Windows.Forms.TabPage();
             this.jsonInput = new System.Windows.Forms.TextBox();
             this.generateToolButton = new System.Windows.Forms.ToolStripButton();
             this.sourceGroupBox = new System.Windows.Forms.GroupBox();
             this.mainTabControl = new System.Windows.Forms.TabControl();
-            this.audioTabPage = new System.Windows.Forms.TabPage();
-            this.outputTabPage = new System.Windows.Forms.TabPage();
+            this.clipsTabPage = new System.Windows.Forms.TabPage();
+            this.jsonTabPage = new System.Windows.Forms.TabPage();
             this.firstRadio = new System.Windows.Forms.RadioButton();
             this.pasteToolButton = new System.Windows.Forms.ToolStripButton();
             this.browseToolButton = new System.Windows.Forms.ToolStripButton();
@@ -67,10 +67,10 @@ namespace videoGenerator
             ((System.ComponentModel.ISupportInitialize)(this.secondsBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.minutesUpDown)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.hoursUpDown)).BeginInit();
-            this.sourceTabPage.SuspendLayout();
+            this.drawTabPage.SuspendLayout();
             this.sourceGroupBox.SuspendLayout();
             this.mainTabControl.SuspendLayout();
-            this.outputTabPage.SuspendLayout();
+            this.jsonTabPage.SuspendLayout();
             this.outputGroupBox.SuspendLayout();
             this.mainToolStrip.SuspendLayout();
             this.audioGroupBox.SuspendLayout();
@@ -307,17 +307,17 @@ namespace videoGenerator
             // Keep these pairings in step with the tab order added to mainTabControl.
             this.jsonModeRadio.CheckedChanged += new System.EventHandler(this.ShowSecondTab);
             // 
-            // sourceTabPage
+            // drawTabPage
             // 
-            this.sourceTabPage.Controls.Add(this.clipPanel);
-            this.sourceTabPage.Controls.Add(this.framePanel);
-            this.sourceTabPage.Location = new System.Drawing.Point(4, 22);
-            this.sourceTabPage.Name = (string)GetResourceString(482);
-            this.sourceTabPage.Padding = new System.Windows.Forms.Padding(3);
-            this.sourceTabPage.Size = new System.Drawing.Size(875, 179);
-            this.sourceTabPage.TabIndex = 1;
-            this.sourceTabPage.Text = (string)GetResourceString(502);
-            this.sourceTabPage.UseVisualStyleBackColor = true;
+            this.drawTabPage.Controls.Add(this.clipPanel);
+            this.drawTabPage.Controls.Add(this.framePanel);
+            this.drawTabPage.Location = new System.Drawing.Point(4, 22);
+            this.drawTabPage.Name = GetResourceString(482);
+            this.drawTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.drawTabPage.Size = new System.Drawing.Size(875, 179);
+            this.drawTabPage.TabIndex = 1;
+            this.drawTabPage.Text = GetResourceString(502);
+            this.drawTabPage.UseVisualStyleBackColor = true;
             // 
             // jsonInput
             // 
@@ -364,11 +364,11 @@ namespace videoGenerator
             this.mainTabControl.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            // Tab order is audio, output, source, so index 0 is the audio tab. SelectedIndex 0
-            // below therefore opens on the audio tab, matching firstRadio being checked.
-            this.mainTabControl.Controls.Add(this.audioTabPage);
-            this.mainTabControl.Controls.Add(this.outputTabPage);
-            this.mainTabControl.Controls.Add(this.sourceTabPage);
+            // Tab order is clips, JSON, draw, so index 0 is the clips tab. SelectedIndex 0
+            // below therefore opens on the clips tab, matching firstRadio being checked.
+            this.mainTabControl.Controls.Add(this.clipsTabPage);
+            this.mainTabControl.Controls.Add(this.jsonTabPage);
+            this.mainTabControl.Controls.Add(this.drawTabPage);
             this.mainTabControl.Location = new System.Drawing.Point(7, 46);
             this.mainTabControl.Name = (string)GetResourceString(688);
             this.mainTabControl.SelectedIndex = 0;
@@ -379,26 +379,26 @@ namespace videoGenerator
             // already matches.
             this.mainTabControl.SelectedIndexChanged += new System.EventHandler(this.SyncRadioChecks);
             // 
-            // audioTabPage
+            // clipsTabPage
             // 
-            this.audioTabPage.Location = new System.Drawing.Point(4, 22);
-            this.audioTabPage.Name = (string)GetResourceString(714);
-            this.audioTabPage.Padding = new System.Windows.Forms.Padding(3);
-            this.audioTabPage.Size = new System.Drawing.Size(875, 179);
-            this.audioTabPage.TabIndex = 2;
-            this.audioTabPage.Text = (string)GetResourceString(734);
-            this.audioTabPage.UseVisualStyleBackColor = true;
+            this.clipsTabPage.Location = new System.Drawing.Point(4, 22);
+            this.clipsTabPage.Name = GetResourceString(714);
+            this.clipsTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.clipsTabPage.Size = new System.Drawing.Size(875, 179);
+            this.clipsTabPage.TabIndex = 2;
+            this.clipsTabPage.Text = GetResourceString(734);
+            this.clipsTabPage.UseVisualStyleBackColor = true;
             // 
-            // outputTabPage
+            // jsonTabPage
             // 
-            this.outputTabPage.Controls.Add(this.jsonInput);
-            this.outputTabPage.Location = new System.Drawing.Point(4, 22);
-            this.outputTabPage.Name = (string)GetResourceString(740);
-            this.outputTabPage.Padding = new System.Windows.Forms.Padding(3);
-            this.outputTabPage.Size = new System.Drawing.Size(875, 179);
-            this.outputTabPage.TabIndex = 0;
-            this.outputTabPage.Text = (string)GetResourceString(760);
-            this.outputTabPage.UseVisualStyleBackColor = true;
+            this.jsonTabPage.Controls.Add(this.jsonInput);
+            this.jsonTabPage.Location = new System.Drawing.Point(4, 22);
+            this.jsonTabPage.Name = GetResourceString(740);
+            this.jsonTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.jsonTabPage.Size = new System.Drawing.Size(875, 179);
+            this.jsonTabPage.TabIndex = 0;
+            this.jsonTabPage.Text = GetResourceString(760);
+            this.jsonTabPage.UseVisualStyleBackColor = true;
             // 
             // firstRadio
             // 
@@ -412,7 +412,7 @@ namespace videoGenerator
             this.firstRadio.Size = new System.Drawing.Size(35, 16);
             this.firstRadio.TabIndex = 0;
             this.firstRadio.TabStop = true;
-            // This caption uses the same resource index, 734, as the audio tab's text, so the
+            // This caption uses the same resource index, 734, as the clips tab's text, so the
             // radio and its tab always share a label.
             this.firstRadio.Text = (string)GetResourceString(734);
             this.firstRadio.UseVisualStyleBackColor = true;
@@ -581,12 +581,12 @@ namespace videoGenerator
             ((System.ComponentModel.ISupportInitialize)(this.secondsBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.minutesUpDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.hoursUpDown)).EndInit();
-            this.sourceTabPage.ResumeLayout(false);
+            this.drawTabPage.ResumeLayout(false);
             this.sourceGroupBox.ResumeLayout(false);
             this.sourceGroupBox.PerformLayout();
             this.mainTabControl.ResumeLayout(false);
-            this.outputTabPage.ResumeLayout(false);
-            this.outputTabPage.PerformLayout();
+            this.jsonTabPage.ResumeLayout(false);
+            this.jsonTabPage.PerformLayout();
             this.outputGroupBox.ResumeLayout(false);
             this.outputGroupBox.PerformLayout();
             this.mainToolStrip.ResumeLayout(false);
