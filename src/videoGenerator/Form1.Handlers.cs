@@ -167,7 +167,7 @@ namespace videoGenerator {
 
         private void BrowseOutputPath(object sender, EventArgs e) {
             SaveFileDialog dialog = new SaveFileDialog();
-            dialog.Filter = (string)GetResourceString(2966);
+            dialog.Filter = GetResourceString(2966);
             if (dialog.ShowDialog() != DialogResult.OK) {
                 return;
             }
@@ -185,7 +185,7 @@ namespace videoGenerator {
             // currentFrame holds the combo box index stored by CaptureSourceIndex. When it is 1,
             // previews are refused with a message.
             if (currentFrame == 1) {
-                MessageBox.Show((string)GetResourceString(2990));
+                MessageBox.Show(GetResourceString(2990));
                 return;
             }
             // Only a click in the third column (index 2) opens a frame preview.
@@ -206,17 +206,17 @@ namespace videoGenerator {
 
         private void BuildSummaryText(object sender, EventArgs e) {
             StringBuilder builder = new StringBuilder();
-            builder.AppendFormat((string)GetResourceString(1880), workingFolder);
+            builder.AppendFormat(GetResourceString(1880), workingFolder);
             foreach (KeyValuePair<string, int> pair in indexByName) {
-                builder.AppendFormat((string)GetResourceString(3014), pair.Key, pair.Value);
+                builder.AppendFormat(GetResourceString(3014), pair.Key, pair.Value);
             }
             // The text is split on the same line separator that AppendLog appends to each
             // entry.
-            string[] lines = builder.ToString().Split(new string[] { (string)GetResourceString(1816) }, StringSplitOptions.None);
+            string[] lines = builder.ToString().Split(new string[] { GetResourceString(1816) }, StringSplitOptions.None);
             // With at least three pieces, the third from the end is added to the summary. When the
             // text ends with a separator, that is the second-to-last line.
             if (lines.Length >= 3) {
-                builder.AppendFormat((string)GetResourceString(3032), lines[lines.Length - 3]);
+                builder.AppendFormat(GetResourceString(3032), lines[lines.Length - 3]);
             }
             MessageBox.Show(builder.ToString());
         }
@@ -256,7 +256,7 @@ namespace videoGenerator {
 
         private void SaveOutputPath(object sender, EventArgs e) {
             SaveFileDialog dialog = new SaveFileDialog();
-            dialog.Filter = (string)GetResourceString(2966);
+            dialog.Filter = GetResourceString(2966);
             if (dialog.ShowDialog() != DialogResult.OK) {
                 return;
             }
@@ -267,12 +267,12 @@ namespace videoGenerator {
         }
 
         private void ShowAbout(object sender, EventArgs e) {
-            Process.Start((string)GetResourceString(3042));
+            Process.Start(GetResourceString(3042));
         }
 
         private void CheckFileExists() {
             if (!File.Exists(currentFile)) {
-                MessageBox.Show((string)GetResourceString(3102));
+                MessageBox.Show(GetResourceString(3102));
             }
         }
 
